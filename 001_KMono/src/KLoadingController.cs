@@ -1,0 +1,21 @@
+using RennoTo.Util;
+using UnityEngine;
+
+public class KLoadingController : GBaseController
+{
+    protected override void InitNoticeList()
+    {
+        base.InitNoticeList();
+        AddInterest("kmoo.notice.menu_pushed", OnMenuPushed);
+    }
+
+	/// <summary>
+	/// The loading view shows only while the "main" menu is pushed; any other menu hides it.
+	/// </summary>
+	protected void OnMenuPushed(string name, object body, string type)
+	{
+		var d = body as string;
+		KDebug.Print("OnMenuPush:" , d);
+		gameObject.SetActive(d == "main");
+	}
+}

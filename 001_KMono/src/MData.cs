@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no fields or members.
+/// </summary>
+public class MData {
+	
+}
