@@ -50,10 +50,12 @@ public class BaseAppMgr : GBaseController
     #region 生命周期
     protected virtual void OnEnable()
     {
+        Application.logMessageReceived += HandleLog;
     }
 
     protected virtual void OnDisable()
     {
+        Application.logMessageReceived -= HandleLog;
     }
 
     /// <summary>

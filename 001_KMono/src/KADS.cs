@@ -63,16 +63,16 @@ public class KADS : MonoBehaviour
         // Any channel not listed leaves adBase null, so InitAD below would throw.
         switch (KPlat.curPlat)
         {
-            case KDisPlat.GPlay:
+            case KDisPlat.A_Google:
                 adBase = new KAD_AGoogle();
                 break;
-            case KDisPlat.TWY:
+            case KDisPlat.A_QQ:
                 adBase = new KAD_AQQ();
                 break;
-            case KDisPlat.H360:
+            case KDisPlat.A_360:
                 adBase = new KAD_A360();
                 break;
-            case KDisPlat.BaiDu:
+            case KDisPlat.A_Baidu:
                 adBase = new KAD_ABaiDu();
                 break;
         }

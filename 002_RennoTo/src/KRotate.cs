@@ -1,5 +1,4 @@
 using UnityEngine;
-using RennoTo.Util.Data;
 
 public class KRotate : MonoBehaviour 
 {

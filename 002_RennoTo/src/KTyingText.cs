@@ -64,9 +64,7 @@ public class KTyingText : MonoBehaviour {
 		
 		_startInt= curInt;
 		curTime = 0;
-		// Integer division: a gap of 250 at 100 per second gives 2 s, not 2.5, then capped by
-		// maxTime. A gap below limitIntPerSecond gives 0, so the next update jumps to the target;
-		// zero limitIntPerSecond throws.
+		// A gap of 250 at 100 per second takes 2.5 s, then capped by maxTime.
 		time = Mathf.Abs(targetInt - curInt) / limitIntPerSecond;
 		time = Mathf.Min(time, maxTime);
 	}

@@ -216,7 +216,7 @@ namespace RennoTo
 
 			// A changed MD5 against the saved index of the same side gives the task the new stamp
 			// and attaches a change result.
-			if(!file.Md5Equal(saveFile, isBuildIn?FileType.BuildInSrc:FileType.ZipSrc)) {
+			if(!file.Md5Equal(saveFile, isBuildIn?FileType.BuildIn:FileType.Remote)) {
 				result = new TaskFileCompareResult();
 				task.version = currentNewVersion;
 				file.SetTFRes(result);

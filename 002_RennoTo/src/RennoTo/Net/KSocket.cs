@@ -83,8 +83,8 @@ namespace RennoTo.Net{
 			}
 		}
 		/// <summary>
-		/// A negative delayTime connects at once. Otherwise LoopHalfSecond connects after the delay
-		/// has counted down.
+		/// A negative delayTime connects at once. Otherwise the socket joins KSocketBehaviour's loop
+		/// now, and LoopHalfSecond connects after the delay has counted down.
 		/// </summary>
 		public void Connect(float delayTime = -1){
 			if(host == null || port <= 0){
@@ -93,6 +93,9 @@ namespace RennoTo.Net{
 			delayConnectTime = delayTime;
 			if(delayTime<0){
 				_ConnectToServer();
+			}else{
+				KSocketBehaviour.InitBehaviour();
+				HookBehaviour(true);
 			}
 		}
 

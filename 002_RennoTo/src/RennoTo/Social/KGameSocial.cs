@@ -26,7 +26,7 @@ namespace RennoTo.Social
         }
 
         /// <summary>
-        /// Returns false both in the editor and on devices.
+        /// Returns false in the editor; on devices it asks the local user.
         /// </summary>
         public bool IsAuthenticated()
         {
@@ -35,17 +35,22 @@ namespace RennoTo.Social
                 return false;
             }
 
-            return false;
+            return UnityEngine.Social.localUser.authenticated;
         }
 
         /// <summary>
-        /// Returns at once in the editor; on devices it still does nothing, whatever force is.
+        /// Returns at once in the editor; on devices it signs in unless already signed in, or
+        /// always with force.
         /// </summary>
         public void Authenticate(bool force = false)
         {
             if (Application.isEditor)
             {
                 return;
+            }
+            if (force || !IsAuthenticated())
+            {
+                UnityEngine.Social.localUser.Authenticate(ProcessAuthentication);
             }
         }
 
@@ -64,7 +69,7 @@ namespace RennoTo.Social
             {
                 return;
             }
-
+            UnityEngine.Social.ShowAchievementsUI();
         }
 
         public void ShowLeaderboard()
@@ -73,12 +78,12 @@ namespace RennoTo.Social
             {
                 return;
             }
-
+            UnityEngine.Social.ShowLeaderboardUI();
         }
 
 
         /// <summary>
-        /// Score and category are not sent anywhere, in the editor or on a device.
+        /// Reports the score to the leaderboard categoryID; nothing is sent in the editor.
         /// </summary>
         public void UpdateScore(long score, String categoryID)
         {
@@ -86,6 +91,7 @@ namespace RennoTo.Social
             {
                 return;
             }
+            UnityEngine.Social.ReportScore(score, categoryID, ProcessReportScore);
         }
 
         public void UpdateAchievment(String achievmentId, int percent)
@@ -97,7 +103,7 @@ namespace RennoTo.Social
 
             // Clamps to 0..100, so -5 gives 0 and 250 gives 100.
             float percentageComplete = Mathf.Min(Mathf.Max(0, percent), 100);
-
+            UnityEngine.Social.ReportProgress(achievmentId, percentageComplete, ProcessReportAchievment);
         }
         /// <summary>
         /// Only logs the outcome; no other state changes.

@@ -1,0 +1,136 @@
+// Stands in for Unity: sprites, 2D bodies and the UI components that the scripts use. Nothing is
+// drawn: each keeps the values that a renderer would show.
+using System;
+
+namespace UnityEngine
+{
+    public class Sprite : Object
+    {
+        public Rect rect { get; internal set; }
+        public Rect textureRect { get { return rect; } }
+    }
+
+    public class SpriteRenderer : Behaviour
+    {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+    }
+
+    public enum ForceMode2D
+    {
+        Force = 0,
+        Impulse = 1,
+    }
+
+    /// <summary>
+    /// Moved by the loop's fixed step when not kinematic: forces, gravity (scaled) and drag change
+    /// the velocity, which moves the transform.
+    /// </summary>
+    public class Rigidbody2D : Component
+    {
+        public static Vector2 gravity = new Vector2(0, -9.81f);
+
+        public Vector2 velocity { get; set; }
+        public bool isKinematic { get; set; }
+        public float drag { get; set; }
+        public float mass { get; set; } = 1f;
+        public float gravityScale { get; set; } = 1f;
+        public float angularVelocity { get; set; }
+        private Vector2 force;
+
+        public Vector2 position
+        {
+            get { return transform.position; }
+            set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
+        }
+
+        public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force)
+        {
+            if (mode == ForceMode2D.Impulse) velocity += f / mass;
+            else force += f;
+        }
+
+        internal void Step(float dt)
+        {
+            if (isKinematic)
+            {
+                force = Vector2.zero;
+                return;
+            }
+            var v = velocity + (force / mass + gravity * gravityScale) * dt;
+            v = v * (1f / (1f + dt * drag));
+            velocity = v;
+            force = Vector2.zero;
+            transform.position = transform.position + (Vector3)(v * dt);
+        }
+    }
+
+    public class Collision2D
+    {
+        private readonly GameObject other;
+
+        public Collision2D(GameObject other) { this.other = other; }
+
+        public GameObject gameObject { get { return other; } }
+        public Transform transform { get { return other.transform; } }
+        public Rigidbody2D rigidbody { get { return other.GetComponent<Rigidbody2D>(); } }
+    }
+
+    public static partial class StubHost
+    {
+        /// <summary>A blank sprite of the given size, as an imported image would give.</summary>
+        public static Sprite NewSprite(string name, float width, float height)
+        {
+            return new Sprite { name = name, rect = new Rect(0, 0, width, height) };
+        }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Graphic : MonoBehaviour
+    {
+        public Color color { get; set; } = Color.white;
+        public RectTransform rectTransform { get { return transform as RectTransform; } }
+    }
+
+    public class Image : Graphic
+    {
+        public Sprite sprite { get; set; }
+
+        public void SetNativeSize()
+        {
+            if (sprite != null) rectTransform.sizeDelta = sprite.rect.size;
+        }
+    }
+
+    public class Text : Graphic
+    {
+        public string text { get; set; } = string.Empty;
+        public int fontSize { get; set; } = 14;
+    }
+
+    public class Selectable : MonoBehaviour
+    {
+        public bool interactable { get; set; } = true;
+    }
+
+    public class Slider : Selectable
+    {
+        private float _value;
+        public float minValue { get; set; }
+        public float maxValue { get; set; } = 1f;
+
+        /// <summary>Clamped to minValue..maxValue, as the slider's handle would be.</summary>
+        public float value
+        {
+            get { return _value; }
+            set { _value = Mathf.Clamp(value, minValue, maxValue); }
+        }
+    }
+
+    public class Toggle : Selectable
+    {
+        public bool isOn { get; set; }
+    }
+}
