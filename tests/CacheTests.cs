@@ -55,16 +55,17 @@ namespace Tests
             var dropped = new List<string>();
             var c = new KCache<string>();
             c.Init(2, type, (k, v) => dropped.Add(k));
-            int n = 0;
+            var last = new Dictionary<string, string>();
             foreach (var p in pushes.Split(' ')) {
                 string key = p.Substring(0, 1);
-                c.Push(key, key + (++n), p.Length > 1 ? new[] { int.Parse(p.Substring(1)) } : new int[0]);
+                last[key] = key + last.Count + p;
+                c.Push(key, last[key], p.Length > 1 ? new[] { int.Parse(p.Substring(1)) } : new int[0]);
             }
             Assert.Equal(drops.Split(' '), dropped);
             Assert.All(dropped, k => Assert.Null(c.GetCache(k)));
-            var kept = pushes.Split(' ').Select(p => p.Substring(0, 1)).Distinct().Except(dropped).ToList();
+            var kept = last.Keys.Except(dropped).ToList();
             Assert.Equal(2, kept.Count);
-            Assert.All(kept, k => Assert.StartsWith(k, c.GetCache(k)));
+            Assert.All(kept, k => Assert.Equal(last[k], c.GetCache(k)));
         }
     }
 }

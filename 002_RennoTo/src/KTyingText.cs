@@ -65,7 +65,7 @@ public class KTyingText : MonoBehaviour {
 		_startInt= curInt;
 		curTime = 0;
 		// A gap of 250 at 100 per second takes 2.5 s, then capped by maxTime.
-		time = Mathf.Abs(targetInt - curInt) / limitIntPerSecond;
+		time = 1.0f * Mathf.Abs(targetInt - curInt) / limitIntPerSecond;
 		time = Mathf.Min(time, maxTime);
 	}
 	

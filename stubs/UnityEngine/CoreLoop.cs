@@ -148,7 +148,7 @@ namespace UnityEngine
             var mb = c as MonoBehaviour;
             if (mb == null || c.gameObject.isAsset || !c.gameObject.activeInHierarchy) return;
             Awake(mb);
-            if (mb.enabled) EnableBehaviour(mb);
+            if (mb.enabled && c.gameObject.activeInHierarchy) EnableBehaviour(mb);
         }
 
         /// <summary>Runs Awake and OnEnable over a new clone, parents first.</summary>
@@ -157,7 +157,7 @@ namespace UnityEngine
             if (!root.activeInHierarchy) return;
             var all = Behaviours(root, false).ToList();
             foreach (var mb in all) Awake(mb);
-            foreach (var mb in all) if (mb.enabled && !mb.destroyed) EnableBehaviour(mb);
+            foreach (var mb in all) if (mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy) EnableBehaviour(mb);
         }
 
         internal static void ActiveChanged(GameObject go, bool active)
@@ -167,7 +167,7 @@ namespace UnityEngine
             if (active)
             {
                 foreach (var mb in all) Awake(mb);
-                foreach (var mb in all) if (mb.enabled) EnableBehaviour(mb);
+                foreach (var mb in all) if (mb.enabled && mb.gameObject.activeInHierarchy) EnableBehaviour(mb);
             }
             else
             {

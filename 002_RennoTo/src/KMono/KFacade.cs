@@ -59,11 +59,12 @@ namespace KMono
         }
 
         /// <summary>
-        /// Unwires its observers, then OnRemove runs.
+        /// Unwires its observers, then OnRemove runs. A null name (a controller destroyed before
+        /// its Start) was never registered.
         /// </summary>
         public bool RemoveVC(string name)
         {
-            IVC vc = vcMgr.Get(name);
+            IVC vc = name == null ? null : vcMgr.Get(name);
             if (vc == null)
             {
                 return false;

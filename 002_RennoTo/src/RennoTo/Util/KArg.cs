@@ -83,9 +83,7 @@ namespace RennoTo.Util
         {
             string val = GetString(key);
             int v = def;
-            // TryParse writes its out value even on failure, so a missing or unparsable key yields
-            // 0, not def.
-            int.TryParse(val, out v);
+            v = int.TryParse(val, out v) ? v : def;
             return v;
         }
 
@@ -93,8 +91,7 @@ namespace RennoTo.Util
         {
             string val = GetString(key);
             float v = def;
-            // Same as GetInt: a failed parse overwrites def with 0.
-            float.TryParse(val, out v);
+            v = float.TryParse(val, out v) ? v : def;
             return v;
         }
 
@@ -102,8 +99,7 @@ namespace RennoTo.Util
         {
             string val = GetString(key);
             bool v = def;
-            // Same as GetInt: a failed parse overwrites def with false.
-            bool.TryParse(val, out v);
+            v = bool.TryParse(val, out v) ? v : def;
             return v;
         }
 

@@ -1,0 +1,597 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using KMono;
+using KMono.Feature;
+using RennoTo;
+using RennoTo.Inner;
+using RennoTo.Util;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Tests
+{
+    /// <summary>
+    /// The game (001_KMono): each G job builds its part of the game scene as the start program does
+    /// and runs it on the stand-in's loop, with the game's shipped Resources as Application.dataPath.
+    /// </summary>
+    public class GameTests : TestBase
+    {
+        const string Google = "com.ccc.Plat.A_Google.KAdsMgr_Google CallNativeAction action:";
+
+        public GameTests()
+        {
+            StubHost.dataPath = Path.Combine(AppContext.BaseDirectory, "KMono");
+            // KConfig keeps each file from its first load, which may have come from another test's folder.
+            KConfig.GetInstance("lab_config").LoadResourceConfig();
+            Online(null);
+            Umeng.Analytics.UpdateOnlineConfig();
+            MItem.paused = false;
+            FlyVO.MAX_HOT_TIME = 1.5f;
+        }
+
+        public override void Dispose()
+        {
+            Online(null);
+            base.Dispose();
+        }
+
+        /// <summary>The online config file that the analytics stand-in reads on UpdateOnlineConfig.</summary>
+        void Online(string text)
+        {
+            string p = text == null ? null : Path.Combine(tmp, "online.txt");
+            if (p != null) File.WriteAllText(p, text);
+            Environment.SetEnvironmentVariable("UMENG_ONLINE_CONFIG", p);
+        }
+
+        static T Add<T>(string name, Transform parent = null) where T : Component
+        {
+            var go = new GameObject(name);
+            if (parent != null) go.transform.SetParent(parent, false);
+            return go.AddComponent<T>();
+        }
+
+        static void Send(string n) { KFacade.GetInstance().SendNotice(n); }
+        static GDataProxy Data() { return KFacade.GetInstance().GetProxy<GDataProxy>(); }
+        static bool Logged(string s) { return StubHost.logs.Any(l => l.Contains(s)); }
+
+        public class Watch : KMonoController
+        {
+            public List<string> seen = new List<string>();
+            protected override void InitNoticeList()
+            {
+                foreach (var n in new[] { "GAME_OVER", "GAME_START", "GAME_PAUSE", "GAME_RESUME", KConstants.Notice.KEY_BACK })
+                    AddInterest(n, (a, b, c) => seen.Add(a));
+            }
+        }
+
+        static KAudio Audio()
+        {
+            var go = new GameObject("audio");
+            go.SetActive(false);
+            var a = go.AddComponent<KAudio>();
+            a.musMgr = Add<KAudioMgr>("music", go.transform);
+            a.musMgr.isMusic = true;
+            a.sfxMgr = Add<KAudioMgr>("sfx", go.transform);
+            go.SetActive(true);
+            StubHost.SetAsset("boom", AudioClip.Create("boom", 44100, 1, 44100, false));
+            return a;
+        }
+
+        /// <summary>The start scene's managers and the menu stack with its "main" prefab.</summary>
+        static GMenuController StartScene()
+        {
+            KFacade.InitMono();
+            Add<AppMgr>("app");
+            Add<KPluginController>("plugins");
+            Add<KADS>("ads");
+            Audio();
+            var main = StubHost.NewPrefab("main", typeof(GMainController));
+            var mc = main.GetComponent<GMainController>();
+            mc.goPlay = new GameObject("play");
+            mc.goStart = new GameObject("start");
+            mc.goResume = new GameObject("resume");
+            mc.goFTE = new GameObject("fte");
+            foreach (var go in new[] { mc.goPlay, mc.goStart, mc.goResume, mc.goFTE }) go.transform.SetParent(main.transform, false);
+            mc.slider = Add<Slider>("engine", main.transform);
+            mc.t_Time = Add<Text>("time", main.transform);
+            mc.t_Best = Add<Text>("best", main.transform);
+            mc.t_Score = Add<Text>("score", main.transform);
+            StubHost.SetAsset("main", main);
+            return Add<GMenuController>("menus");
+        }
+
+        static MItem ItemPrefab(string name)
+        {
+            var go = StubHost.NewPrefab(name, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(MItem));
+            var mi = go.GetComponent<MItem>();
+            mi.render = go.GetComponent<SpriteRenderer>();
+            mi.rig2d = go.GetComponent<Rigidbody2D>();
+            return mi;
+        }
+
+        static MCreator Creator(float x, float y)
+        {
+            var c = Add<MCreator>("creator");
+            c.transform.localPosition = new Vector3(x, y, 0);
+            c.transform.localScale = new Vector3(2, 1, 1);
+            c.creatOffset = new Vector2(0, 1);
+            c.scaleOffset = new Vector2(0.5f, 0.5f);
+            return c;
+        }
+
+        /// <summary>The flight part: the craft with its body and spinning top, the item container,
+        /// the item and ice prefabs, one creator in each list.</summary>
+        static FGameController Flight()
+        {
+            Audio();
+            var fg = Add<FGameController>("game");
+            fg.fly = Add<HFly>("craft");
+            fg.fly.hTop = new GameObject("top").transform;
+            fg.fly.hTop.SetParent(fg.fly.transform, false);
+            fg.rig = fg.fly.gameObject.AddComponent<Rigidbody2D>();
+            fg.force = new Vector2(0, 25);
+            fg.itemContainer = new GameObject("items").transform;
+            fg.itemPrefab = ItemPrefab("item");
+            fg.icePrefab = ItemPrefab("ice");
+            fg.creatorList1 = new[] { Creator(14, 3) };
+            fg.creatorList2 = new[] { Creator(14, -3) };
+            StubHost.Frame(0.02f);
+            return fg;
+        }
+
+        static MItem Place(FGameController fg, MItem prefab, ItemType type, float x, float y, float sy, float speed)
+        {
+            var m = Object.Instantiate(prefab);
+            m.transform.SetParent(fg.itemContainer);
+            m.SetAll(x, y, 1, sy, speed);
+            m.itemType = type;
+            return m;
+        }
+
+        [Fact]
+        public void G01_StartReadsBuildConfigLocaleAndPushesMain()
+        {
+            StubHost.systemLanguage = SystemLanguage.Chinese;
+            var menus = StartScene();
+            StubHost.Run(0.1f);
+            Assert.Equal("A_Google", SSBuild.platString);
+            Assert.Equal("https://studio.example/kmono/A_Google", AppMgr.Instance.download_URL);
+            Assert.Equal("zs", KLocale.curLan);
+            Assert.Equal("main", menus.transform.GetChild(0).GetComponent<GMainController>().menuId);
+            // Errors reach the app's log handler, which logs their stack trace, while it is enabled.
+            int n = StubHost.logs.Count;
+            Debug.Log("plain");
+            Debug.LogError("bad");
+            Assert.Equal(n + 3, StubHost.logs.Count);
+            AppMgr.Instance.enabled = false;
+            Debug.LogError("bad");
+            Assert.Equal(n + 4, StubHost.logs.Count);
+        }
+
+        [Fact]
+        public void G02_PluginsStartAnalyticsAndReadOnlineConfig()
+        {
+            Online("banner_all=true\nlevel=7\nrate=0.5\nboard={\"a\":3}");
+            Add<AppMgr>("app");
+            Add<KPluginController>("plugins");
+            StubHost.Frame();
+            Assert.Contains("Umeng StartWithAppKeyAndChannelId(kmono_app_key, A_Google)", StubHost.logs);
+            Assert.Equal(7, KPluginController.GetUMInt("level"));
+            Assert.Equal(0.5f, KPluginController.GetUMFloat("rate"));
+            Assert.True(KPluginController.GetUMBool("banner_all"));
+            Assert.Equal(3, KPluginController.GetUM<Dictionary<string, int>>("board")["a"]);
+        }
+
+        [Fact]
+        public void G02_GetUMGivesDefaultsOnBadOrMissingValues()
+        {
+            Online("n=abc\nf=1.5.2\nb=yes\nj={oops");
+            Add<AppMgr>("app");
+            Add<KPluginController>("plugins");
+            StubHost.Frame();
+            Assert.Equal(4, KPluginController.GetUMInt("n", 4));
+            Assert.Equal(4, KPluginController.GetUMInt("missing", 4));
+            Assert.Equal(2.5f, KPluginController.GetUMFloat("f", 2.5f));
+            Assert.True(KPluginController.GetUMBool("b", true));
+            Assert.Null(KPluginController.GetUM<int[]>("j"));
+            Assert.Null(KPluginController.GetUM<int[]>("missing"));
+        }
+
+        [Theory]
+        [InlineData("1.0.1", "1.0.1", true)]
+        [InlineData("2", "2.0.0", true)]
+        [InlineData("1.0.0", "1.0.0", false)]
+        [InlineData("0.9.12", "0.9.12", false)]
+        [InlineData("", "0.0.0", false)]
+        public void G03_VersionCheckComparesOnlineVersion(string online, string remote, bool newer)
+        {
+            Online("gameVersion=" + online);
+            var app = Add<AppMgr>("app");
+            Add<KPluginController>("plugins");
+            StubHost.Frame();
+            string seen = null;
+            app.CheckGameVersion((c, r, b) => seen = c + " " + r + " " + b);
+            Assert.Equal("1.0.0 " + remote + " " + newer, seen);
+        }
+
+        [Fact]
+        public void G04_MainScreenStartPauseResumeAndBack()
+        {
+            var menus = StartScene();
+            var watch = Add<Watch>("watch");
+            StubHost.Run(0.1f);
+            var main = menus.GetComponentInChildren<GMainController>();
+            Assert.True(main.goStart.activeSelf && !main.goPlay.activeSelf && !main.goResume.activeSelf);
+            Assert.Equal("0.1", main.t_Score.text);
+            Assert.Equal("0.1", main.t_Best.text);
+            Assert.Equal("0.1", main.t_Time.text);
+            main.OnClickStart();
+            Assert.True(main.goPlay.activeSelf && !main.goStart.activeSelf && main.goFTE.activeSelf);
+            StubHost.SendToAll("OnApplicationPause", true);
+            Assert.True(main.goResume.activeSelf && !main.goPlay.activeSelf);
+            main.OnClickPlay();
+            Assert.True(main.goPlay.activeSelf && !main.goResume.activeSelf);
+            Send(KConstants.Notice.KEY_BACK);
+            Assert.Equal(new[] { "GAME_START", "GAME_PAUSE", "GAME_RESUME", KConstants.Notice.KEY_BACK }, watch.seen);
+            Assert.True(StubHost.quitRequested);
+        }
+
+        [Fact]
+        public void G04_FirstTimePanelOnlyForFirstTwoStarts()
+        {
+            var menus = StartScene();
+            StubHost.Run(0.1f);
+            var main = menus.GetComponentInChildren<GMainController>();
+            var shown = new List<bool>();
+            for (int i = 0; i < 3; i++)
+            {
+                main.OnClickStart();
+                shown.Add(main.goFTE.activeSelf);
+            }
+            Assert.Equal(new[] { true, true, false }, shown);
+        }
+
+        [Fact]
+        public void G05_FlightThrustHeatSpeedDragAndSpawns()
+        {
+            var fg = Flight();
+            Send("GAME_START");
+            StubHost.SetMouse(true);
+            StubHost.Run(0.5f);
+            var vo = Data().flyVO;
+            Assert.True(fg.fly.transform.position.y > 11.5f);
+            Assert.True(vo.hotTime > 0.45f && !vo.engineStoped);
+            // Held on, the engine overheats and stops.
+            StubHost.Run(1.2f);
+            Assert.True(vo.engineStoped);
+            float hot = vo.hotTime;
+            StubHost.SetMouse(false);
+            StubHost.Run(0.9f);
+            Assert.True(vo.hotTime < hot);
+            Assert.True(fg.rig.velocity.y < 0 && fg.rig.drag > 0.38f);
+            Assert.True(vo.speed > 3);
+            // The start platform, then one item of the chosen list after 2.5 seconds.
+            Assert.Equal(2, fg.itemContainer.childCount);
+        }
+
+        [Fact]
+        public void G05_FlyVOSpeedStepsAndHeatLimits()
+        {
+            var vo = new FlyVO();
+            for (int i = 0; i < 1250; i++)
+            {
+                vo.AddFrozeTime(0.02f);
+                vo.CalcSpeed();
+            }
+            Assert.Equal(6.01f, vo.speed, 2);
+            Assert.Equal(2.0f, vo.maxDY, 2);
+            vo.hotTime = 0.75f;
+            vo.AddFrozeTime(0.1f);
+            Assert.Equal(0.65f, vo.hotTime, 4);
+            vo.hotTime = 1.5f;
+            vo.AddFrozeTime(0.14f);
+            Assert.Equal(1.4f, vo.hotTime, 4);
+            vo.CoolEngine();
+            vo.AddFlyTime(1.2f);
+            Assert.True(vo.isHot && !vo.isSuperHot);
+            vo.AddFlyTime(0.4f);
+            Assert.True(vo.isSuperHot);
+            Assert.Equal(1.5f + 1.6f / 190, FlyVO.MAX_HOT_TIME, 4);
+            vo.CoolEngine();
+            vo.AddFrozeTime(1);
+            Assert.Equal(0, vo.hotTime);
+        }
+
+        [Fact]
+        public void G05_PauseFreezesItemsAndCraft()
+        {
+            var fg = Flight();
+            Send("GAME_START");
+            StubHost.Run(2.6f);
+            var item = fg.itemContainer.GetChild(1);
+            Send("GAME_PAUSE");
+            Vector3 pos = item.position, craft = fg.fly.transform.position;
+            StubHost.Run(0.5f);
+            Assert.Equal(pos, item.position);
+            Assert.Equal(craft, fg.fly.transform.position);
+            Send("GAME_RESUME");
+            StubHost.Run(0.1f);
+            Assert.True(item.position.x < pos.x && fg.fly.transform.position.y < craft.y);
+        }
+
+        [Fact]
+        public void G06_ItemsTakeKindsDriftBobShrinkAndLeave()
+        {
+            var items = new GameObject("items").transform;
+            var creator = Creator(15, 2);
+            MItem prefab = ItemPrefab("item"), ice = ItemPrefab("ice");
+            for (int i = 0; i < 30; i++) creator.CreateOne(items, prefab, ice, 4, 1);
+            var floater = Add<FloatItem>("float");
+            floater.transform.localPosition = new Vector3(10, 0, 0);
+            StubHost.viewRect = new Rect(-12, -10, 24, 20);
+            var all = items.GetComponentsInChildren<MItem>();
+            var start = all.Select(m => m.transform.localPosition).ToArray();
+            foreach (var m in all)
+            {
+                if (m.itemType == ItemType.RED) Assert.Equal((Color)new Color32(0xFF, 0x19, 0x50, 0xFF), m.render.color);
+                if (m.itemType == ItemType.GREEN) Assert.Equal((Color)new Color32(0x78, 0xFF, 0x4B, 0xFF), m.render.color);
+                if (m.itemType == ItemType.ICE) Assert.Equal(Vector3.one, m.transform.localScale);
+                Assert.InRange(m.transform.localPosition.y, 1, 3);
+            }
+            StubHost.Run(1f);
+            for (int i = 0; i < all.Length; i++)
+            {
+                var p = all[i].transform.localPosition;
+                Assert.Equal(start[i].x - 4, p.x, 2);
+                Assert.Equal(all[i].itemType == ItemType.GREEN, p.y == start[i].y);
+            }
+            // The float item turns back after passing x = 11.
+            Assert.InRange(floater.transform.localPosition.x, 9, 11);
+            all[0].ScaleToDisappear();
+            StubHost.Run(1.3f);
+            Assert.True(all[0] == null && all[1] != null);
+            // Items leaving the view on the left are destroyed.
+            StubHost.Run(6f);
+            Assert.Equal(0, items.childCount);
+        }
+
+        [Fact]
+        public void G07_RedHitEndsRunWithGameOverNextFrame()
+        {
+            var fg = Flight();
+            var watch = Add<Watch>("watch");
+            Send("GAME_START");
+            StubHost.Frame(0.02f);
+            watch.seen.Clear();
+            var red = Place(fg, fg.itemPrefab, ItemType.RED, 2.5f, 11, 4, 3);
+            for (int i = 0; i < 60 && !fg.rig.isKinematic; i++) StubHost.Frame(0.02f);
+            Assert.True(fg.rig.isKinematic);
+            Assert.Equal(-100, red.transform.localPosition.x);
+            Assert.Equal("boom", Object.FindObjectOfType<KAudio>().sfxMgr.GetComponent<AudioSource>().clip.name);
+            Assert.Empty(watch.seen);
+            StubHost.Frame(0.02f);
+            Assert.Equal(new[] { "GAME_OVER" }, watch.seen);
+        }
+
+        [Fact]
+        public void G07_IceCoolsEngineAndShrinksAway()
+        {
+            var fg = Flight();
+            Send("GAME_START");
+            StubHost.SetMouse(true);
+            StubHost.Run(0.5f);
+            var vo = Data().flyVO;
+            var p = fg.fly.transform.position;
+            var ice = Place(fg, fg.icePrefab, ItemType.ICE, p.x + 0.5f, p.y, 1, 0);
+            StubHost.Frame(0.02f);
+            Assert.Equal(0, vo.hotTime);
+            StubHost.Run(0.6f);
+            Assert.True(ice == null);
+            Assert.False(fg.rig.isKinematic);
+        }
+
+        [Fact]
+        public void G07_LeavingScreenEndsRun()
+        {
+            var fg = Flight();
+            StubHost.viewRect = new Rect(-12, -10, 24, 30);
+            Send("GAME_START");
+            StubHost.Run(4f);
+            Assert.True(fg.rig.isKinematic);
+            Assert.Contains("HFLY OnBecameInvisible", StubHost.logs);
+        }
+
+        [Fact]
+        public void G08_BestTimeKeptInUserDatAcrossRuns()
+        {
+            Add<AppMgr>("app");
+            StubHost.Frame();
+            Data().flyVO.AddFlyTime(12);
+            Data().RecoredTime();
+            Assert.DoesNotContain("maxTime", File.ReadAllText(Path.Combine(StubHost.persistentDataPath, "user.dat")));
+            // The next run reads it back.
+            StubHost.Reset();
+            KNoticeCenter.Instance.ClearAll();
+            Add<AppMgr>("app");
+            StubHost.Frame();
+            Assert.Equal(12.1f, Data().dvo.maxTime, 3);
+        }
+
+        [Fact]
+        public void G08_BestTimeWrittenOnlyWhenBeaten()
+        {
+            Add<AppMgr>("app");
+            StubHost.Frame();
+            var d = Data();
+            string file = Path.Combine(StubHost.persistentDataPath, "user.dat");
+            d.flyVO.AddFlyTime(5);
+            d.RecoredTime();
+            File.Delete(file);
+            d.RecoredTime();
+            d.Reset();
+            d.flyVO.AddFlyTime(3);
+            d.RecoredTime();
+            Assert.False(File.Exists(file));
+            d.flyVO.AddFlyTime(3);
+            d.RecoredTime();
+            Assert.Equal(6.1f, KJSON.ReadFile<DataVO>(file).maxTime, 3);
+        }
+
+        static KADS Ads()
+        {
+            Add<AppMgr>("app");
+            var ads = Add<KADS>("ads");
+            StubHost.Frame();
+            return ads;
+        }
+
+        [Fact]
+        public void G09_AdsPickChannelNetworkShowHideAndNativeBack()
+        {
+            var ads = Ads();
+            var watch = Add<Watch>("watch");
+            StubHost.Frame();
+            ads.ShowAD(true, 30);
+            Assert.Contains(Google + "1 args:[true,true]", StubHost.logs);
+            StubHost.Run(31f, 0.5f);
+            Assert.Contains(Google + "1 args:[false,true]", StubHost.logs);
+            var native = GameObject.Find("LAB_ADS_MGR");
+            native.SendMessage("NativeCallBack", "1|back");
+            Assert.Equal(new[] { KConstants.Notice.KEY_BACK }, watch.seen);
+            string click = null;
+            ads.adClickAction = (t, c) => click = t + c;
+            native.SendMessage("NativeCallBack", "11|banner");
+            Assert.Equal("11banner", click);
+            // Switched off, ads stay off in the next start.
+            ads.adEnable = false;
+            Assert.False(Add<KADS>("ads2").adEnable);
+        }
+
+        [Theory]
+        [InlineData(71, false)]
+        [InlineData(73, true)]
+        [InlineData(-1, true)]
+        public void G09_AdsStayOffForAdOffMaxTimeHours(int hoursAgo, bool on)
+        {
+            PlayerPrefs.SetInt("AD_OFF_TIME", (int)(KUtil.getUTCTime() - hoursAgo * 3600));
+            var ads = Ads();
+            ads.ShowAD(true, 0);
+            Assert.Equal(on, ads.adEnable);
+            Assert.Equal(on, Logged(Google + "1"));
+        }
+
+        [Fact]
+        public void G09_InterstitialGates()
+        {
+            var ads = Ads();
+            StubHost.Run(100f, 0.5f);
+            Assert.False(ads.ShowInterstitialADTime(150));
+            StubHost.Run(60f, 0.5f);
+            Assert.True(ads.ShowInterstitialADTime(150));
+            StubHost.Run(0.3f);
+            Assert.Contains(Google + "3 args:[]", StubHost.logs);
+            Assert.False(ads.ShowInterstitialADTime(150));
+            var shown = Enumerable.Range(0, 5).Select(i => ads.ShowInterstitialAD()).ToArray();
+            Assert.Equal(new[] { false, true, false, false, true }, shown);
+        }
+
+        [Fact]
+        public void G09_SplashOnlyAfterLongPause()
+        {
+            Ads();
+            foreach (var away in new[] { 600f, 1400f })
+            {
+                StubHost.SendToAll("OnApplicationPause", true);
+                StubHost.Run(away, 1f);
+                StubHost.SendToAll("OnApplicationPause", false);
+                Assert.Equal(away > 1368, Logged(Google + "2"));
+            }
+        }
+
+        static KMenuSet Settings()
+        {
+            var set = Add<KMenuSet>("settings");
+            set.u_toggle = Add<Toggle>("sound", set.transform);
+            return set;
+        }
+
+        [Fact]
+        public void G10_SettingsSoundToggleAndMail()
+        {
+            Audio();
+            var set = Settings();
+            StubHost.Frame();
+            Assert.False(set.u_toggle.isOn);
+            set.OnSFXChange(true);
+            Assert.False(KAudio.sfxEnable);
+            set.OnOpenMail();
+            Assert.Contains("OpenURL: mailto:support@studio.example", StubHost.logs);
+            // The next start shows sound off.
+            StubHost.Reset();
+            Audio();
+            set = Settings();
+            StubHost.Frame();
+            Assert.True(set.u_toggle.isOn);
+        }
+
+        [Fact]
+        public void G11_ToggleFanSpreadsAndHides()
+        {
+            var fan = Add<KToggleSet>("fan");
+            fan.u_Container = new GameObject("container").transform;
+            for (int i = 0; i < 4; i++) new GameObject("b" + i).transform.SetParent(fan.u_Container, false);
+            var b1 = fan.u_Container.GetChild(1);
+            StubHost.Frame();
+            fan.OnClick();
+            StubHost.Run(0.2f);
+            Assert.True(fan.isShow && b1.gameObject.activeSelf);
+            Assert.Equal(86.60f, b1.localPosition.x, 1);
+            Assert.Equal(50f, b1.localPosition.y, 1);
+            StubHost.Run(5.1f);
+            Assert.False(fan.isShow || b1.gameObject.activeSelf);
+            Assert.Equal(Vector3.zero, b1.localPosition);
+        }
+
+        [Fact]
+        public void G12_GameCenterButtonPulsesAndOpensBoard()
+        {
+            var gc = Add<KGCButton>("gc");
+            gc.target = new GameObject("icon");
+            StubHost.Run(0.5f);
+            Assert.Equal(1.25f, gc.target.transform.localScale.x, 2);
+            gc.OnGCClick();
+            Assert.Contains("Social ShowLeaderboardUI: no account", StubHost.logs);
+        }
+
+        [Fact]
+        public void G13_KMonoTestSceneAndFacade()
+        {
+            StubHost.SetAsset("Loading", StubHost.NewPrefab("Loading", typeof(KVC)));
+            var menus = Add<GMenuController>("menus");
+            Add<KMonoTest>("test");
+            StubHost.Run(0.1f);
+            Assert.Contains(" push data:TESTDATA", StubHost.logs);
+            Assert.Equal(1, menus.transform.childCount);
+            StubHost.Run(3f);
+            Assert.Contains("Pop data:TESTDATA", StubHost.logs);
+            Assert.Equal(0, menus.transform.childCount);
+
+            var fd = KFacade.GetInstance();
+            fd.RegVC(new VC1());
+            fd.RegProxy(new Data1());
+            fd.RegCmd("cmd1", typeof(Cmd1));
+            fd.SendNotice("vc2");
+            fd.SendNotice("cmd1", "c");
+            Assert.Contains("VC1 OnRegister", StubHost.logs);
+            Assert.Contains("VC1 Handle Notice:vc2", StubHost.logs);
+            Assert.Contains("Name:cmd1,Body:c,Type:", StubHost.logs);
+            Assert.NotNull(fd.GetProxy<Data1>("d1"));
+            fd.RemoveVC("vc1");
+            Assert.Contains("VC OnRemove", StubHost.logs);
+        }
+    }
+}
