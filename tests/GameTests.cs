@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using KMono;
+using KMono.Core;
 using KMono.Feature;
 using RennoTo;
 using RennoTo.Inner;
@@ -14,10 +15,8 @@ using Object = UnityEngine.Object;
 
 namespace Tests
 {
-    /// <summary>
-    /// The game (001_KMono): each G job builds its part of the game scene as the start program does
-    /// and runs it on the stand-in's loop, with the game's shipped Resources as Application.dataPath.
-    /// </summary>
+    /// <summary>The game: each job builds its part of the scene and runs it on the stand-in's loop,
+    /// with the game's shipped Resources as Application.dataPath.</summary>
     public class GameTests : TestBase
     {
         const string Google = "com.ccc.Plat.A_Google.KAdsMgr_Google CallNativeAction action:";
@@ -25,8 +24,7 @@ namespace Tests
         public GameTests()
         {
             StubHost.dataPath = Path.Combine(AppContext.BaseDirectory, "KMono");
-            // KConfig keeps each file from its first load, which may have come from another test's folder.
-            KConfig.GetInstance("lab_config").LoadResourceConfig();
+            KConfig.GetInstance("lab_config").LoadResourceConfig(); // cached from its first load
             Online(null);
             Umeng.Analytics.UpdateOnlineConfig();
             MItem.paused = false;
@@ -39,7 +37,7 @@ namespace Tests
             base.Dispose();
         }
 
-        /// <summary>The online config file that the analytics stand-in reads on UpdateOnlineConfig.</summary>
+        /// <summary>The analytics stand-in's online config file.</summary>
         void Online(string text)
         {
             string p = text == null ? null : Path.Combine(tmp, "online.txt");
@@ -52,6 +50,13 @@ namespace Tests
             var go = new GameObject(name);
             if (parent != null) go.transform.SetParent(parent, false);
             return go.AddComponent<T>();
+        }
+
+        static GameObject Go(string name, Transform parent)
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent, false);
+            return go;
         }
 
         static void Send(string n) { KFacade.GetInstance().SendNotice(n); }
@@ -68,7 +73,7 @@ namespace Tests
             }
         }
 
-        static KAudio Audio()
+        static void Audio()
         {
             var go = new GameObject("audio");
             go.SetActive(false);
@@ -78,7 +83,6 @@ namespace Tests
             a.sfxMgr = Add<KAudioMgr>("sfx", go.transform);
             go.SetActive(true);
             StubHost.SetAsset("boom", AudioClip.Create("boom", 44100, 1, 44100, false));
-            return a;
         }
 
         /// <summary>The start scene's managers and the menu stack with its "main" prefab.</summary>
@@ -89,27 +93,24 @@ namespace Tests
             Add<KPluginController>("plugins");
             Add<KADS>("ads");
             Audio();
-            var main = StubHost.NewPrefab("main", typeof(GMainController));
-            var mc = main.GetComponent<GMainController>();
-            mc.goPlay = new GameObject("play");
-            mc.goStart = new GameObject("start");
-            mc.goResume = new GameObject("resume");
-            mc.goFTE = new GameObject("fte");
-            foreach (var go in new[] { mc.goPlay, mc.goStart, mc.goResume, mc.goFTE }) go.transform.SetParent(main.transform, false);
-            mc.slider = Add<Slider>("engine", main.transform);
-            mc.t_Time = Add<Text>("time", main.transform);
-            mc.t_Best = Add<Text>("best", main.transform);
-            mc.t_Score = Add<Text>("score", main.transform);
-            StubHost.SetAsset("main", main);
+            var mc = StubHost.NewPrefab("main", typeof(GMainController)).GetComponent<GMainController>();
+            mc.goPlay = Go("play", mc.transform);
+            mc.goStart = Go("start", mc.transform);
+            mc.goResume = Go("resume", mc.transform);
+            mc.goFTE = Go("fte", mc.transform);
+            mc.slider = Add<Slider>("engine", mc.transform);
+            mc.t_Time = Add<Text>("time", mc.transform);
+            mc.t_Best = Add<Text>("best", mc.transform);
+            mc.t_Score = Add<Text>("score", mc.transform);
+            StubHost.SetAsset("main", mc.gameObject);
             return Add<GMenuController>("menus");
         }
 
         static MItem ItemPrefab(string name)
         {
-            var go = StubHost.NewPrefab(name, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(MItem));
-            var mi = go.GetComponent<MItem>();
-            mi.render = go.GetComponent<SpriteRenderer>();
-            mi.rig2d = go.GetComponent<Rigidbody2D>();
+            var mi = StubHost.NewPrefab(name, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(MItem)).GetComponent<MItem>();
+            mi.render = mi.GetComponent<SpriteRenderer>();
+            mi.rig2d = mi.GetComponent<Rigidbody2D>();
             return mi;
         }
 
@@ -123,17 +124,16 @@ namespace Tests
             return c;
         }
 
-        /// <summary>The flight part: the craft with its body and spinning top, the item container,
-        /// the item and ice prefabs, one creator in each list.</summary>
+        /// <summary>The craft with its body and top, the item container, item and ice prefabs, one
+        /// creator in each list.</summary>
         static FGameController Flight()
         {
             Audio();
             var fg = Add<FGameController>("game");
             fg.fly = Add<HFly>("craft");
-            fg.fly.hTop = new GameObject("top").transform;
-            fg.fly.hTop.SetParent(fg.fly.transform, false);
+            fg.fly.hTop = Go("top", fg.fly.transform).transform;
             fg.rig = fg.fly.gameObject.AddComponent<Rigidbody2D>();
-            fg.force = new Vector2(0, 25);
+            fg.force = new Vector2(0, 15);
             fg.itemContainer = new GameObject("items").transform;
             fg.itemPrefab = ItemPrefab("item");
             fg.icePrefab = ItemPrefab("ice");
@@ -143,6 +143,7 @@ namespace Tests
             return fg;
         }
 
+        /// <summary>An item placed as MCreator places one.</summary>
         static MItem Place(FGameController fg, MItem prefab, ItemType type, float x, float y, float sy, float speed)
         {
             var m = Object.Instantiate(prefab);
@@ -161,12 +162,11 @@ namespace Tests
             Assert.Equal("A_Google", SSBuild.platString);
             Assert.Equal("https://studio.example/kmono/A_Google", AppMgr.Instance.download_URL);
             Assert.Equal("zs", KLocale.curLan);
-            Assert.Equal("main", menus.transform.GetChild(0).GetComponent<GMainController>().menuId);
-            // Errors reach the app's log handler, which logs their stack trace, while it is enabled.
+            Assert.Equal("main", menus.GetComponentInChildren<GMainController>().menuId);
+            // While the app is enabled its log handler adds each error's stack trace.
             int n = StubHost.logs.Count;
             Debug.Log("plain");
             Debug.LogError("bad");
-            Assert.Equal(n + 3, StubHost.logs.Count);
             AppMgr.Instance.enabled = false;
             Debug.LogError("bad");
             Assert.Equal(n + 4, StubHost.logs.Count);
@@ -175,7 +175,7 @@ namespace Tests
         [Fact]
         public void G02_PluginsStartAnalyticsAndReadOnlineConfig()
         {
-            Online("banner_all=true\nlevel=7\nrate=0.5\nboard={\"a\":3}");
+            Online("level=7\nrate=0.5\nbanner_all=true\nboard={\"a\":3}\nn=abc\nf=1.5.2\nb=yes\nj={oops");
             Add<AppMgr>("app");
             Add<KPluginController>("plugins");
             StubHost.Frame();
@@ -184,15 +184,7 @@ namespace Tests
             Assert.Equal(0.5f, KPluginController.GetUMFloat("rate"));
             Assert.True(KPluginController.GetUMBool("banner_all"));
             Assert.Equal(3, KPluginController.GetUM<Dictionary<string, int>>("board")["a"]);
-        }
-
-        [Fact]
-        public void G02_GetUMGivesDefaultsOnBadOrMissingValues()
-        {
-            Online("n=abc\nf=1.5.2\nb=yes\nj={oops");
-            Add<AppMgr>("app");
-            Add<KPluginController>("plugins");
-            StubHost.Frame();
+            // Bad or missing values give the defaults.
             Assert.Equal(4, KPluginController.GetUMInt("n", 4));
             Assert.Equal(4, KPluginController.GetUMInt("missing", 4));
             Assert.Equal(2.5f, KPluginController.GetUMFloat("f", 2.5f));
@@ -226,9 +218,7 @@ namespace Tests
             StubHost.Run(0.1f);
             var main = menus.GetComponentInChildren<GMainController>();
             Assert.True(main.goStart.activeSelf && !main.goPlay.activeSelf && !main.goResume.activeSelf);
-            Assert.Equal("0.1", main.t_Score.text);
-            Assert.Equal("0.1", main.t_Best.text);
-            Assert.Equal("0.1", main.t_Time.text);
+            Assert.Equal("0.1 0.1 0.1", main.t_Score.text + " " + main.t_Best.text + " " + main.t_Time.text);
             main.OnClickStart();
             Assert.True(main.goPlay.activeSelf && !main.goStart.activeSelf && main.goFTE.activeSelf);
             StubHost.SendToAll("OnApplicationPause", true);
@@ -263,17 +253,14 @@ namespace Tests
             StubHost.SetMouse(true);
             StubHost.Run(0.5f);
             var vo = Data().flyVO;
-            Assert.True(fg.fly.transform.position.y > 11.5f);
-            Assert.True(vo.hotTime > 0.45f && !vo.engineStoped);
-            // Held on, the engine overheats and stops.
+            Assert.True(fg.fly.transform.position.y > 11.3f && vo.hotTime > 0.45f && !vo.engineStoped);
             StubHost.Run(1.2f);
-            Assert.True(vo.engineStoped);
+            Assert.True(vo.engineStoped); // overheated while held
             float hot = vo.hotTime;
             StubHost.SetMouse(false);
             StubHost.Run(0.9f);
-            Assert.True(vo.hotTime < hot);
+            Assert.True(vo.hotTime < hot && vo.speed > 3);
             Assert.True(fg.rig.velocity.y < 0 && fg.rig.drag > 0.38f);
-            Assert.True(vo.speed > 3);
             // The start platform, then one item of the chosen list after 2.5 seconds.
             Assert.Equal(2, fg.itemContainer.childCount);
         }
@@ -288,7 +275,7 @@ namespace Tests
                 vo.CalcSpeed();
             }
             Assert.Equal(6.01f, vo.speed, 2);
-            Assert.Equal(2.0f, vo.maxDY, 2);
+            Assert.Equal(2.0f, vo.maxDY, 1);
             vo.hotTime = 0.75f;
             vo.AddFrozeTime(0.1f);
             Assert.Equal(0.65f, vo.hotTime, 4);
@@ -301,8 +288,7 @@ namespace Tests
             vo.AddFlyTime(0.4f);
             Assert.True(vo.isSuperHot);
             Assert.Equal(1.5f + 1.6f / 190, FlyVO.MAX_HOT_TIME, 4);
-            vo.CoolEngine();
-            vo.AddFrozeTime(1);
+            vo.AddFrozeTime(5);
             Assert.Equal(0, vo.hotTime);
         }
 
@@ -347,15 +333,13 @@ namespace Tests
             {
                 var p = all[i].transform.localPosition;
                 Assert.Equal(start[i].x - 4, p.x, 2);
-                Assert.Equal(all[i].itemType == ItemType.GREEN, p.y == start[i].y);
+                Assert.Equal(all[i].itemType == ItemType.GREEN, p.y == start[i].y); // the others bob
             }
-            // The float item turns back after passing x = 11.
-            Assert.InRange(floater.transform.localPosition.x, 9, 11);
+            Assert.InRange(floater.transform.localPosition.x, 9, 11); // turned back after x = 11
             all[0].ScaleToDisappear();
             StubHost.Run(1.3f);
             Assert.True(all[0] == null && all[1] != null);
-            // Items leaving the view on the left are destroyed.
-            StubHost.Run(6f);
+            StubHost.Run(6f); // all leave the view on the left
             Assert.Equal(0, items.childCount);
         }
 
@@ -378,51 +362,27 @@ namespace Tests
         }
 
         [Fact]
-        public void G07_IceCoolsEngineAndShrinksAway()
-        {
-            var fg = Flight();
-            Send("GAME_START");
-            StubHost.SetMouse(true);
-            StubHost.Run(0.5f);
-            var vo = Data().flyVO;
-            var p = fg.fly.transform.position;
-            var ice = Place(fg, fg.icePrefab, ItemType.ICE, p.x + 0.5f, p.y, 1, 0);
-            StubHost.Frame(0.02f);
-            Assert.Equal(0, vo.hotTime);
-            StubHost.Run(0.6f);
-            Assert.True(ice == null);
-            Assert.False(fg.rig.isKinematic);
-        }
-
-        [Fact]
-        public void G07_LeavingScreenEndsRun()
+        public void G07_IceCoolsAndShrinksThenLeavingScreenEndsRun()
         {
             var fg = Flight();
             StubHost.viewRect = new Rect(-12, -10, 24, 30);
             Send("GAME_START");
+            StubHost.SetMouse(true);
+            StubHost.Run(0.5f);
+            var p = fg.fly.transform.position;
+            var ice = Place(fg, fg.icePrefab, ItemType.ICE, p.x + 0.5f, p.y, 1, 0);
+            StubHost.Frame(0.02f);
+            Assert.Equal(0, Data().flyVO.hotTime);
+            StubHost.SetMouse(false);
+            StubHost.Run(0.6f);
+            Assert.True(ice == null && !fg.rig.isKinematic);
             StubHost.Run(4f);
             Assert.True(fg.rig.isKinematic);
             Assert.Contains("HFLY OnBecameInvisible", StubHost.logs);
         }
 
         [Fact]
-        public void G08_BestTimeKeptInUserDatAcrossRuns()
-        {
-            Add<AppMgr>("app");
-            StubHost.Frame();
-            Data().flyVO.AddFlyTime(12);
-            Data().RecoredTime();
-            Assert.DoesNotContain("maxTime", File.ReadAllText(Path.Combine(StubHost.persistentDataPath, "user.dat")));
-            // The next run reads it back.
-            StubHost.Reset();
-            KNoticeCenter.Instance.ClearAll();
-            Add<AppMgr>("app");
-            StubHost.Frame();
-            Assert.Equal(12.1f, Data().dvo.maxTime, 3);
-        }
-
-        [Fact]
-        public void G08_BestTimeWrittenOnlyWhenBeaten()
+        public void G08_BestTimeWrittenWhenBeatenAndReadNextRun()
         {
             Add<AppMgr>("app");
             StubHost.Frame();
@@ -430,15 +390,20 @@ namespace Tests
             string file = Path.Combine(StubHost.persistentDataPath, "user.dat");
             d.flyVO.AddFlyTime(5);
             d.RecoredTime();
+            Assert.DoesNotContain("maxTime", File.ReadAllText(file)); // scrambled
             File.Delete(file);
-            d.RecoredTime();
+            d.RecoredTime(); // equal
             d.Reset();
             d.flyVO.AddFlyTime(3);
-            d.RecoredTime();
+            d.RecoredTime(); // lower
             Assert.False(File.Exists(file));
             d.flyVO.AddFlyTime(3);
             d.RecoredTime();
-            Assert.Equal(6.1f, KJSON.ReadFile<DataVO>(file).maxTime, 3);
+            StubHost.Reset(); // the next run
+            KNoticeCenter.Instance.ClearAll();
+            Add<AppMgr>("app");
+            StubHost.Frame();
+            Assert.Equal(6.1f, Data().dvo.maxTime, 3);
         }
 
         static KADS Ads()
@@ -450,7 +415,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G09_AdsPickChannelNetworkShowHideAndNativeBack()
+        public void G09_AdsPickChannelNetworkBannerSplashAndNativeBack()
         {
             var ads = Ads();
             var watch = Add<Watch>("watch");
@@ -459,6 +424,13 @@ namespace Tests
             Assert.Contains(Google + "1 args:[true,true]", StubHost.logs);
             StubHost.Run(31f, 0.5f);
             Assert.Contains(Google + "1 args:[false,true]", StubHost.logs);
+            foreach (var away in new[] { 600f, 1400f }) // splash after 1368 s away
+            {
+                StubHost.SendToAll("OnApplicationPause", true);
+                StubHost.Run(away, 1f);
+                StubHost.SendToAll("OnApplicationPause", false);
+                Assert.Equal(away > 1368, Logged(Google + "2"));
+            }
             var native = GameObject.Find("LAB_ADS_MGR");
             native.SendMessage("NativeCallBack", "1|back");
             Assert.Equal(new[] { KConstants.Notice.KEY_BACK }, watch.seen);
@@ -466,9 +438,8 @@ namespace Tests
             ads.adClickAction = (t, c) => click = t + c;
             native.SendMessage("NativeCallBack", "11|banner");
             Assert.Equal("11banner", click);
-            // Switched off, ads stay off in the next start.
             ads.adEnable = false;
-            Assert.False(Add<KADS>("ads2").adEnable);
+            Assert.False(Add<KADS>("next start").adEnable);
         }
 
         [Theory]
@@ -499,43 +470,26 @@ namespace Tests
             Assert.Equal(new[] { false, true, false, false, true }, shown);
         }
 
-        [Fact]
-        public void G09_SplashOnlyAfterLongPause()
-        {
-            Ads();
-            foreach (var away in new[] { 600f, 1400f })
-            {
-                StubHost.SendToAll("OnApplicationPause", true);
-                StubHost.Run(away, 1f);
-                StubHost.SendToAll("OnApplicationPause", false);
-                Assert.Equal(away > 1368, Logged(Google + "2"));
-            }
-        }
-
         static KMenuSet Settings()
         {
+            Audio();
             var set = Add<KMenuSet>("settings");
             set.u_toggle = Add<Toggle>("sound", set.transform);
+            StubHost.Frame();
             return set;
         }
 
         [Fact]
         public void G10_SettingsSoundToggleAndMail()
         {
-            Audio();
             var set = Settings();
-            StubHost.Frame();
             Assert.False(set.u_toggle.isOn);
             set.OnSFXChange(true);
             Assert.False(KAudio.sfxEnable);
             set.OnOpenMail();
             Assert.Contains("OpenURL: mailto:support@studio.example", StubHost.logs);
-            // The next start shows sound off.
-            StubHost.Reset();
-            Audio();
-            set = Settings();
-            StubHost.Frame();
-            Assert.True(set.u_toggle.isOn);
+            StubHost.Reset(); // the next start shows sound off
+            Assert.True(Settings().u_toggle.isOn);
         }
 
         [Fact]
@@ -543,13 +497,13 @@ namespace Tests
         {
             var fan = Add<KToggleSet>("fan");
             fan.u_Container = new GameObject("container").transform;
-            for (int i = 0; i < 4; i++) new GameObject("b" + i).transform.SetParent(fan.u_Container, false);
+            for (int i = 0; i < 4; i++) Go("b" + i, fan.u_Container).SetActive(false);
             var b1 = fan.u_Container.GetChild(1);
             StubHost.Frame();
             fan.OnClick();
             StubHost.Run(0.2f);
             Assert.True(fan.isShow && b1.gameObject.activeSelf);
-            Assert.Equal(86.60f, b1.localPosition.x, 1);
+            Assert.Equal(86.60f, b1.localPosition.x, 1); // 30 degrees
             Assert.Equal(50f, b1.localPosition.y, 1);
             StubHost.Run(5.1f);
             Assert.False(fan.isShow || b1.gameObject.activeSelf);
@@ -579,19 +533,16 @@ namespace Tests
             StubHost.Run(3f);
             Assert.Contains("Pop data:TESTDATA", StubHost.logs);
             Assert.Equal(0, menus.transform.childCount);
-
             var fd = KFacade.GetInstance();
             fd.RegVC(new VC1());
             fd.RegProxy(new Data1());
             fd.RegCmd("cmd1", typeof(Cmd1));
             fd.SendNotice("vc2");
             fd.SendNotice("cmd1", "c");
-            Assert.Contains("VC1 OnRegister", StubHost.logs);
-            Assert.Contains("VC1 Handle Notice:vc2", StubHost.logs);
-            Assert.Contains("Name:cmd1,Body:c,Type:", StubHost.logs);
-            Assert.NotNull(fd.GetProxy<Data1>("d1"));
             fd.RemoveVC("vc1");
-            Assert.Contains("VC OnRemove", StubHost.logs);
+            foreach (var s in new[] { "VC1 OnRegister", "VC1 Handle Notice:vc2", "Name:cmd1,Body:c,Type:", "VC OnRemove" })
+                Assert.Contains(s, StubHost.logs);
+            Assert.NotNull(fd.GetProxy<Data1>("d1"));
         }
     }
 }

@@ -60,6 +60,11 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var go in scene.ToArray()) MarkDestroyed(go);
+            foreach (var o in assets.Values)
+            {
+                if (o is GameObject) MarkDestroyed((GameObject)o);
+                else o.destroyed = true;
+            }
             scene.Clear();
             destroyQueue.Clear();
             assets.Clear();
@@ -376,7 +381,8 @@ namespace UnityEngine
         {
             foreach (var co in mb.coroutines.ToArray())
             {
-                if (co.done || mb.destroyed) continue;
+                // A routine that yielded this frame resumes on the next one at the earliest.
+                if (co.done || mb.destroyed || co.yieldFrame == frameCount) continue;
                 if (co.waitFor != null && !co.waitFor.done) continue;
                 if (time + 1e-5f < co.waitUntil) continue;
                 Step(co);
@@ -386,6 +392,7 @@ namespace UnityEngine
         internal static void Step(Coroutine co)
         {
             co.waitFor = null;
+            co.yieldFrame = frameCount;
             bool more;
             try
             {

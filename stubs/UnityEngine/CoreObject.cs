@@ -295,6 +295,7 @@ namespace UnityEngine
         internal IEnumerator routine;
         internal MonoBehaviour owner;
         internal float waitUntil;
+        internal int yieldFrame;
         internal Coroutine waitFor;
         internal bool done;
     }

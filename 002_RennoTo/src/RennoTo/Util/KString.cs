@@ -45,7 +45,7 @@ namespace RennoTo.Util
             }
         }
         ++i;
-        if (i >= 0 && i < s.Length) {
+        if (i >= 0 && i <= s.Length) {
             s = s.Substring (i);
             i = 0;
             int.TryParse (s, out i);

@@ -119,7 +119,7 @@ namespace RennoTo.Util
     }
 
     /// <summary>
-    /// Each level adds "../", so lv = 1 with "a/b/c" resolves to "a".
+    /// Each level adds "../", so lv = 1 with "a/b/c" resolves to "a/b".
     /// </summary>
     public static string GetParentDir (string dir, int lv = 1)
     {
@@ -152,10 +152,9 @@ namespace RennoTo.Util
         if (b == null) {
             return "null";
         }
-        // A negative len means the rest of the array counted from index 0, so a nonzero offset
-        // with len -1 reads past the end.
+        // A negative len means the rest of the array from offset.
         if (len < 0) {
-            len = b.Length;
+            len = b.Length - offset;
         }
         s = "" + len + " Bytes: ";
         byte t;
