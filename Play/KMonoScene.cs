@@ -39,9 +39,6 @@ namespace Play
             }
             Directory.CreateDirectory(saveDir);
             StubHost.persistentDataPath = saveDir;
-            Time.fixedDeltaTime = 0.02f;
-            // The camera sees x -12..12 and y 0..24; the craft starts at y 11.
-            StubHost.viewRect = new Rect(-12, 0, 24, 24);
         }
 
         static GameObject Child(GameObject parent, string name, params Type[] comps)
@@ -102,6 +99,9 @@ namespace Play
         public static KMonoScene BuildGame()
         {
             var s = new KMonoScene();
+            Time.fixedDeltaTime = 0.02f;
+            // The camera sees x -12..12 and y 0..24; the craft starts at y 11.
+            StubHost.viewRect = new Rect(-12, 0, 24, 24);
             Sprite blank = StubHost.NewSprite("blank", 64, 64);
             StubHost.SetAsset("blank", blank);
             StubHost.SetAsset("boom", AudioClip.Create("boom", 22050, 1, 44100, false));

@@ -5,6 +5,7 @@ using System.Linq;
 using KMono;
 using KMono.Core;
 using KMono.Feature;
+using Play;
 using RennoTo;
 using RennoTo.Inner;
 using RennoTo.Util;
@@ -15,15 +16,15 @@ using Object = UnityEngine.Object;
 
 namespace Tests
 {
-    /// <summary>The game: each job builds its part of the scene and runs it on the stand-in's loop,
-    /// with the game's shipped Resources as Application.dataPath.</summary>
+    /// <summary>The game: each job runs the start program's scene, or the part of it that it needs,
+    /// on the stand-in's loop, with the game's shipped Resources as Application.dataPath.</summary>
     public class GameTests : TestBase
     {
         const string Google = "com.ccc.Plat.A_Google.KAdsMgr_Google CallNativeAction action:";
 
         public GameTests()
         {
-            StubHost.dataPath = Path.Combine(AppContext.BaseDirectory, "KMono");
+            StubHost.dataPath = AppContext.BaseDirectory;
             KConfig.GetInstance("lab_config").LoadResourceConfig(); // cached from its first load
             Online(null);
             Umeng.Analytics.UpdateOnlineConfig();
@@ -52,13 +53,6 @@ namespace Tests
             return go.AddComponent<T>();
         }
 
-        static GameObject Go(string name, Transform parent)
-        {
-            var go = new GameObject(name);
-            go.transform.SetParent(parent, false);
-            return go;
-        }
-
         static void Send(string n) { KFacade.GetInstance().SendNotice(n); }
         static GDataProxy Data() { return KFacade.GetInstance().GetProxy<GDataProxy>(); }
         static bool Logged(string s) { return StubHost.logs.Any(l => l.Contains(s)); }
@@ -73,74 +67,12 @@ namespace Tests
             }
         }
 
-        static void Audio()
+        /// <summary>The start program's game scene, after its first frames: the main menu shows.</summary>
+        static KMonoScene Game()
         {
-            var go = new GameObject("audio");
-            go.SetActive(false);
-            var a = go.AddComponent<KAudio>();
-            a.musMgr = Add<KAudioMgr>("music", go.transform);
-            a.musMgr.isMusic = true;
-            a.sfxMgr = Add<KAudioMgr>("sfx", go.transform);
-            go.SetActive(true);
-            StubHost.SetAsset("boom", AudioClip.Create("boom", 44100, 1, 44100, false));
-        }
-
-        /// <summary>The start scene's managers and the menu stack with its "main" prefab.</summary>
-        static GMenuController StartScene()
-        {
-            KFacade.InitMono();
-            Add<AppMgr>("app");
-            Add<KPluginController>("plugins");
-            Add<KADS>("ads");
-            Audio();
-            var mc = StubHost.NewPrefab("main", typeof(GMainController)).GetComponent<GMainController>();
-            mc.goPlay = Go("play", mc.transform);
-            mc.goStart = Go("start", mc.transform);
-            mc.goResume = Go("resume", mc.transform);
-            mc.goFTE = Go("fte", mc.transform);
-            mc.slider = Add<Slider>("engine", mc.transform);
-            mc.t_Time = Add<Text>("time", mc.transform);
-            mc.t_Best = Add<Text>("best", mc.transform);
-            mc.t_Score = Add<Text>("score", mc.transform);
-            StubHost.SetAsset("main", mc.gameObject);
-            return Add<GMenuController>("menus");
-        }
-
-        static MItem ItemPrefab(string name)
-        {
-            var mi = StubHost.NewPrefab(name, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(MItem)).GetComponent<MItem>();
-            mi.render = mi.GetComponent<SpriteRenderer>();
-            mi.rig2d = mi.GetComponent<Rigidbody2D>();
-            return mi;
-        }
-
-        static MCreator Creator(float x, float y)
-        {
-            var c = Add<MCreator>("creator");
-            c.transform.localPosition = new Vector3(x, y, 0);
-            c.transform.localScale = new Vector3(2, 1, 1);
-            c.creatOffset = new Vector2(0, 1);
-            c.scaleOffset = new Vector2(0.5f, 0.5f);
-            return c;
-        }
-
-        /// <summary>The craft with its body and top, the item container, item and ice prefabs, one
-        /// creator in each list.</summary>
-        static FGameController Flight()
-        {
-            Audio();
-            var fg = Add<FGameController>("game");
-            fg.fly = Add<HFly>("craft");
-            fg.fly.hTop = Go("top", fg.fly.transform).transform;
-            fg.rig = fg.fly.gameObject.AddComponent<Rigidbody2D>();
-            fg.force = new Vector2(0, 15);
-            fg.itemContainer = new GameObject("items").transform;
-            fg.itemPrefab = ItemPrefab("item");
-            fg.icePrefab = ItemPrefab("ice");
-            fg.creatorList1 = new[] { Creator(14, 3) };
-            fg.creatorList2 = new[] { Creator(14, -3) };
-            StubHost.Frame(0.02f);
-            return fg;
+            var s = KMonoScene.BuildGame();
+            StubHost.Run(0.1f);
+            return s;
         }
 
         /// <summary>An item placed as MCreator places one.</summary>
@@ -157,12 +89,11 @@ namespace Tests
         public void G01_StartReadsBuildConfigLocaleAndPushesMain()
         {
             StubHost.systemLanguage = SystemLanguage.Chinese;
-            var menus = StartScene();
-            StubHost.Run(0.1f);
+            var s = Game();
             Assert.Equal("A_Google", SSBuild.platString);
             Assert.Equal("https://studio.example/kmono/A_Google", AppMgr.Instance.download_URL);
             Assert.Equal("zs", KLocale.curLan);
-            Assert.Equal("main", menus.GetComponentInChildren<GMainController>().menuId);
+            Assert.Equal("main", s.main.menuId);
             // While the app is enabled its log handler adds each error's stack trace.
             int n = StubHost.logs.Count;
             Debug.Log("plain");
@@ -213,10 +144,9 @@ namespace Tests
         [Fact]
         public void G04_MainScreenStartPauseResumeAndBack()
         {
-            var menus = StartScene();
+            var main = Game().main;
             var watch = Add<Watch>("watch");
-            StubHost.Run(0.1f);
-            var main = menus.GetComponentInChildren<GMainController>();
+            StubHost.Frame();
             Assert.True(main.goStart.activeSelf && !main.goPlay.activeSelf && !main.goResume.activeSelf);
             Assert.Equal("0.1 0.1 0.1", main.t_Score.text + " " + main.t_Best.text + " " + main.t_Time.text);
             main.OnClickStart();
@@ -231,11 +161,9 @@ namespace Tests
         }
 
         [Fact]
-        public void G04_FirstTimePanelOnlyForFirstTwoStarts()
+        public void FirstTimePanelOnlyForFirstTwoStarts()
         {
-            var menus = StartScene();
-            StubHost.Run(0.1f);
-            var main = menus.GetComponentInChildren<GMainController>();
+            var main = Game().main;
             var shown = new List<bool>();
             for (int i = 0; i < 3; i++)
             {
@@ -248,8 +176,9 @@ namespace Tests
         [Fact]
         public void G05_FlightThrustHeatSpeedDragAndSpawns()
         {
-            var fg = Flight();
-            Send("GAME_START");
+            var s = Game();
+            var fg = s.game;
+            s.main.OnClickStart();
             StubHost.SetMouse(true);
             StubHost.Run(0.5f);
             var vo = Data().flyVO;
@@ -261,12 +190,12 @@ namespace Tests
             StubHost.Run(0.9f);
             Assert.True(vo.hotTime < hot && vo.speed > 3);
             Assert.True(fg.rig.velocity.y < 0 && fg.rig.drag > 0.38f);
-            // The start platform, then one item of the chosen list after 2.5 seconds.
-            Assert.Equal(2, fg.itemContainer.childCount);
+            // The start platform, then the items of the chosen list (two or one) after 2.5 seconds.
+            Assert.InRange(fg.itemContainer.childCount, 2, 3);
         }
 
         [Fact]
-        public void G05_FlyVOSpeedStepsAndHeatLimits()
+        public void FlyVO_SpeedStepsAndHeatLimits()
         {
             var vo = new FlyVO();
             for (int i = 0; i < 1250; i++)
@@ -293,9 +222,10 @@ namespace Tests
         }
 
         [Fact]
-        public void G05_PauseFreezesItemsAndCraft()
+        public void PauseFreezesItemsAndCraft()
         {
-            var fg = Flight();
+            var fg = Game().game;
+            StubHost.viewRect = new Rect(-100, -100, 200, 200); // the craft falls and stays in view
             Send("GAME_START");
             StubHost.Run(2.6f);
             var item = fg.itemContainer.GetChild(1);
@@ -312,13 +242,12 @@ namespace Tests
         [Fact]
         public void G06_ItemsTakeKindsDriftBobShrinkAndLeave()
         {
+            var game = Game().game;
             var items = new GameObject("items").transform;
-            var creator = Creator(15, 2);
-            MItem prefab = ItemPrefab("item"), ice = ItemPrefab("ice");
-            for (int i = 0; i < 30; i++) creator.CreateOne(items, prefab, ice, 4, 1);
+            var creator = game.creatorList1[0]; // at (14, 5), 3 up or down
+            for (int i = 0; i < 30; i++) creator.CreateOne(items, game.itemPrefab, game.icePrefab, 4, 1);
             var floater = Add<FloatItem>("float");
             floater.transform.localPosition = new Vector3(10, 0, 0);
-            StubHost.viewRect = new Rect(-12, -10, 24, 20);
             var all = items.GetComponentsInChildren<MItem>();
             var start = all.Select(m => m.transform.localPosition).ToArray();
             foreach (var m in all)
@@ -326,7 +255,7 @@ namespace Tests
                 if (m.itemType == ItemType.RED) Assert.Equal((Color)new Color32(0xFF, 0x19, 0x50, 0xFF), m.render.color);
                 if (m.itemType == ItemType.GREEN) Assert.Equal((Color)new Color32(0x78, 0xFF, 0x4B, 0xFF), m.render.color);
                 if (m.itemType == ItemType.ICE) Assert.Equal(Vector3.one, m.transform.localScale);
-                Assert.InRange(m.transform.localPosition.y, 1, 3);
+                Assert.InRange(m.transform.localPosition.y, 2, 8);
             }
             StubHost.Run(1f);
             for (int i = 0; i < all.Length; i++)
@@ -346,25 +275,26 @@ namespace Tests
         [Fact]
         public void G07_RedHitEndsRunWithGameOverNextFrame()
         {
-            var fg = Flight();
+            var s = Game();
+            var fg = s.game;
             var watch = Add<Watch>("watch");
-            Send("GAME_START");
+            s.main.OnClickStart();
             StubHost.Frame(0.02f);
             watch.seen.Clear();
             var red = Place(fg, fg.itemPrefab, ItemType.RED, 2.5f, 11, 4, 3);
             for (int i = 0; i < 60 && !fg.rig.isKinematic; i++) StubHost.Frame(0.02f);
             Assert.True(fg.rig.isKinematic);
             Assert.Equal(-100, red.transform.localPosition.x);
-            Assert.Equal("boom", Object.FindObjectOfType<KAudio>().sfxMgr.GetComponent<AudioSource>().clip.name);
+            Assert.Equal("boom", s.audio.sfxMgr.GetComponent<AudioSource>().clip.name);
             Assert.Empty(watch.seen);
             StubHost.Frame(0.02f);
             Assert.Equal(new[] { "GAME_OVER" }, watch.seen);
         }
 
         [Fact]
-        public void G07_IceCoolsAndShrinksThenLeavingScreenEndsRun()
+        public void IceCoolsAndShrinksThenLeavingScreenEndsRun()
         {
-            var fg = Flight();
+            var fg = Game().game;
             StubHost.viewRect = new Rect(-12, -10, 24, 30);
             Send("GAME_START");
             StubHost.SetMouse(true);
@@ -446,7 +376,7 @@ namespace Tests
         [InlineData(71, false)]
         [InlineData(73, true)]
         [InlineData(-1, true)]
-        public void G09_AdsStayOffForAdOffMaxTimeHours(int hoursAgo, bool on)
+        public void AdsStayOffForAdOffMaxTimeHours(int hoursAgo, bool on)
         {
             PlayerPrefs.SetInt("AD_OFF_TIME", (int)(KUtil.getUTCTime() - hoursAgo * 3600));
             var ads = Ads();
@@ -456,7 +386,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G09_InterstitialGates()
+        public void InterstitialGates()
         {
             var ads = Ads();
             StubHost.Run(100f, 0.5f);
@@ -472,11 +402,7 @@ namespace Tests
 
         static KMenuSet Settings()
         {
-            Audio();
-            var set = Add<KMenuSet>("settings");
-            set.u_toggle = Add<Toggle>("sound", set.transform);
-            StubHost.Frame();
-            return set;
+            return Game().main.GetComponentInChildren<KMenuSet>();
         }
 
         [Fact]
@@ -495,16 +421,14 @@ namespace Tests
         [Fact]
         public void G11_ToggleFanSpreadsAndHides()
         {
-            var fan = Add<KToggleSet>("fan");
-            fan.u_Container = new GameObject("container").transform;
-            for (int i = 0; i < 4; i++) Go("b" + i, fan.u_Container).SetActive(false);
+            var fan = Game().main.GetComponentInChildren<KToggleSet>();
             var b1 = fan.u_Container.GetChild(1);
-            StubHost.Frame();
+            Assert.False(b1.gameObject.activeSelf);
             fan.OnClick();
             StubHost.Run(0.2f);
             Assert.True(fan.isShow && b1.gameObject.activeSelf);
-            Assert.Equal(86.60f, b1.localPosition.x, 1); // 30 degrees
-            Assert.Equal(50f, b1.localPosition.y, 1);
+            Assert.Equal(70.71f, b1.localPosition.x, 1); // the middle of three, at 45 degrees
+            Assert.Equal(70.71f, b1.localPosition.y, 1);
             StubHost.Run(5.1f);
             Assert.False(fan.isShow || b1.gameObject.activeSelf);
             Assert.Equal(Vector3.zero, b1.localPosition);
@@ -513,10 +437,11 @@ namespace Tests
         [Fact]
         public void G12_GameCenterButtonPulsesAndOpensBoard()
         {
-            var gc = Add<KGCButton>("gc");
-            gc.target = new GameObject("icon");
-            StubHost.Run(0.5f);
-            Assert.Equal(1.25f, gc.target.transform.localScale.x, 2);
+            var gc = Game().main.GetComponentInChildren<KGCButton>();
+            float first = gc.target.transform.localScale.x;
+            StubHost.Run(1f); // half its 2 s pulse from 1.5 to 1 and back: the mirror value
+            Assert.Equal(2.5f, first + gc.target.transform.localScale.x, 2);
+            Assert.NotEqual(1.5f, first, 2);
             gc.OnGCClick();
             Assert.Contains("Social ShowLeaderboardUI: no account", StubHost.logs);
         }
@@ -524,9 +449,7 @@ namespace Tests
         [Fact]
         public void G13_KMonoTestSceneAndFacade()
         {
-            StubHost.SetAsset("Loading", StubHost.NewPrefab("Loading", typeof(KVC)));
-            var menus = Add<GMenuController>("menus");
-            Add<KMonoTest>("test");
+            var menus = KMonoScene.BuildKMonoTest();
             StubHost.Run(0.1f);
             Assert.Contains(" push data:TESTDATA", StubHost.logs);
             Assert.Equal(1, menus.transform.childCount);

@@ -73,7 +73,7 @@ namespace Tests
         #endregion
 
         [Fact]
-        public void J07_KAssetsLoadsByPath()
+        public void KAssets_LoadsByPath()
         {
             var s = MakeSprite("ui/star", 4, 4);
             Assert.Same(s, KAssets.Load<Sprite>("ui/star"));
@@ -362,7 +362,7 @@ namespace Tests
         [Theory]
         [InlineData(200, 100, 100, 100, 200, 100)]
         [InlineData(50, 50, 100, 200, 200, 200)]
-        public void J20_BGImageCoversItsParent(int sw, int sh, int pw, int ph, int ew, int eh)
+        public void BGImage_CoversItsParent(int sw, int sh, int pw, int ph, int ew, int eh)
         {
             var parent = new GameObject("p", typeof(RectTransform));
             ((RectTransform)parent.transform).sizeDelta = new Vector2(pw, ph);
