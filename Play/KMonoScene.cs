@@ -132,6 +132,7 @@ namespace Play
             var gameGo = new GameObject("game");
             s.game = gameGo.AddComponent<FGameController>();
             var flyGo = Child(gameGo, "fly");
+            flyGo.transform.localPosition = new Vector3(0, 11, 0);
             flyGo.AddComponent<SpriteRenderer>().sprite = blank;
             s.fly = flyGo.AddComponent<HFly>();
             s.fly.hTop = Child(flyGo, "top").transform;
