@@ -12,13 +12,6 @@ namespace Tests
 {
     public class ConfigTests : TestBase
     {
-        void Res(string path, string text)
-        {
-            string f = Path.Combine(StubHost.dataPath, "Resources", path + ".txt");
-            Directory.CreateDirectory(Path.GetDirectoryName(f));
-            File.WriteAllText(f, text);
-        }
-
         [Fact]
         public void J12_ConfigReadersReadArgsFilesAndBuildInfo()
         {

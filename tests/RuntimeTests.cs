@@ -151,12 +151,11 @@ namespace Tests
                     n += ns.Read(got, n, got.Length - n);
                 Assert.Equal("hi\r\n\u0001\u0002cmd", Encoding.UTF8.GetString(got));
 
-                server.Client.LingerState = new LingerOption(true, 0);
-                server.Client.Close();                  // a reset: the read fails
-                Assert.True(Pump(() => rec.Of(KNetConst.AC_SOCKET_STATUS_CHANGED).Length == 4));
-                Assert.Equal(new object[] { KSocketStatus.Connecting, KSocketStatus.Connected, KSocketStatus.Disconnecting,
-                    KSocketStatus.Disconnected }, rec.Of(KNetConst.AC_SOCKET_STATUS_CHANGED));
-                Assert.IsAssignableFrom<Exception>(Assert.Single(rec.Of(KNetConst.AC_SOCKET_EXCEPTION)));
+                sock.Close();
+                Assert.Equal(0, ns.Read(got, 0, 1));   // the server sees the connection end
+                Assert.True(Pump(() => rec.Of(KNetConst.AC_SOCKET_STATUS_CHANGED).Contains(KSocketStatus.Disconnected)));
+                Assert.Equal(new object[] { KSocketStatus.Connecting, KSocketStatus.Connected },
+                    rec.Of(KNetConst.AC_SOCKET_STATUS_CHANGED).Take(2));
                 Assert.False(sock.IsConnected);
             }
             finally

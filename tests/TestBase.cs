@@ -29,6 +29,14 @@ namespace Tests
             KFlag<object>.Instance.Clear();
         }
 
+        /// <summary>A text file that Resources.Load&lt;TextAsset&gt;(path) reads.</summary>
+        protected void Res(string path, string text)
+        {
+            string f = Path.Combine(StubHost.dataPath, "Resources", path + ".txt");
+            Directory.CreateDirectory(Path.GetDirectoryName(f));
+            File.WriteAllText(f, text);
+        }
+
         public virtual void Dispose()
         {
             StubHost.Reset();

@@ -15,13 +15,6 @@ namespace Tests
 {
     public class UtilTests : TestBase
     {
-        void Res(string path, string text)
-        {
-            string f = Path.Combine(StubHost.dataPath, "Resources", path + ".txt");
-            Directory.CreateDirectory(Path.GetDirectoryName(f));
-            File.WriteAllText(f, text);
-        }
-
         [Fact]
         public void J14_SaveFilesAreScrambledAndReadBack()
         {
