@@ -133,6 +133,9 @@ namespace Tests
 
             var made = KMonoController.Create<TMono>("made");
             Assert.Equal(new[] { "push:" }, made.got);
+            StubHost.Frame(); // its Start wires the notices of its list
+            KFacade.GetInstance().SendNotice("act", 2);
+            Assert.Equal(new[] { "push:", "act:2" }, made.got);
 
             Object.Destroy(mc.gameObject);
             StubHost.Frame();

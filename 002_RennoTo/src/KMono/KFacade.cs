@@ -43,19 +43,22 @@ namespace KMono
         /// <summary>
         /// Wires one observer per name of its NoticeList, then OnRegister runs. A name already
         /// registered is refused; a null name (KMonoController.Create without a name) is skipped,
-        /// the controller registers from its Start.
+        /// the controller registers from its Start. The same controller registering again (Create,
+        /// then its Start) gets the notices of its list as it is now.
         /// </summary>
         public bool RegVC(IVC vc)
         {
-            if (vc.Name == null || vcMgr.Has(vc.Name))
+            IVC old = vc.Name == null ? null : vcMgr.Get(vc.Name);
+            if (vc.Name == null || (old != null && old != vc))
             {
                 return false;
             }
             foreach (string n in vc.NoticeList())
             {
+                KNoticeCenter.Instance.UnRegister(n, vc);
                 KNoticeCenter.Instance.Register(n, new KViewControllerObserver(vc));
             }
-            return vcMgr.Add(vc.Name, vc);
+            return old == null && vcMgr.Add(vc.Name, vc);
         }
 
         /// <summary>
