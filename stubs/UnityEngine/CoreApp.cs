@@ -28,17 +28,6 @@ namespace UnityEngine
         ChineseTraditional, Unknown,
     }
 
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13,
-    }
-
     public static class Application
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
@@ -55,10 +44,7 @@ namespace UnityEngine
 
         public static string dataPath { get { return StubHost.dataPath; } }
         public static string persistentDataPath { get { return StubHost.persistentDataPath; } }
-        public static string streamingAssetsPath { get { return Path.Combine(StubHost.dataPath, "StreamingAssets"); } }
         public static bool isEditor { get { return StubHost.isEditor; } }
-        public static bool isPlaying { get { return true; } }
-        public static RuntimePlatform platform { get { return isEditor ? RuntimePlatform.WindowsEditor : RuntimePlatform.Android; } }
         public static SystemLanguage systemLanguage { get { return StubHost.systemLanguage; } }
 
         public static void Quit()
@@ -87,10 +73,8 @@ namespace UnityEngine
 
         public static void Log(object message) { Write(message, LogType.Log, Environment.StackTrace); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogWarning(object message) { Write(message, LogType.Warning, Environment.StackTrace); }
         public static void LogError(object message) { Write(message, LogType.Error, Environment.StackTrace); }
         public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
 
         public static void LogException(Exception ex)
         {
@@ -105,9 +89,6 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time { get { return StubHost.time; } }
         public static float realtimeSinceStartup { get { return StubHost.time; } }
-        public static float unscaledDeltaTime { get { return StubHost.deltaTime; } }
-        public static int frameCount { get { return StubHost.frameCount; } }
-        public static float timeScale { get; set; } = 1f;
     }
 
     public static class Screen
@@ -119,7 +100,6 @@ namespace UnityEngine
     public static class Input
     {
         public static bool GetMouseButton(int button) { return button == 0 && StubHost.mouseDown; }
-        public static Vector3 mousePosition { get { return StubHost.mousePosition; } }
     }
 
     /// <summary>
@@ -170,17 +150,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
-        public static void DeleteKey(string key)
-        {
-            if (Values.Remove(key)) Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
-
         public static int GetInt(string key, int defaultValue = 0)
         {
             string v;
@@ -202,7 +171,6 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
-        public static void SetFloat(string key, float value) { Set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
     }
 
@@ -220,7 +188,6 @@ namespace UnityEngine
         internal TextAsset(byte[] bytes) { _bytes = bytes; }
 
         public string text { get { return Encoding.UTF8.GetString(_bytes); } }
-        public byte[] bytes { get { return _bytes; } }
         public override string ToString() { return text; }
     }
 
@@ -234,8 +201,6 @@ namespace UnityEngine
         {
             return Load(path, typeof(T)) as T;
         }
-
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
 
         public static Object Load(string path, Type type)
         {
@@ -271,8 +236,6 @@ namespace UnityEngine
 
         public static bool Button(Rect position, string text) { return StubHost.TakeClick(position); }
 
-        public static void Label(Rect position, string text) { }
-
         public static void BeginGroup(Rect position)
         {
             groups.Push(StubHost.guiOffset);
@@ -306,11 +269,6 @@ namespace UnityEngine
         public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
 
         public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString(CultureInfo.InvariantCulture)); }
-
-        public Dictionary<string, string> headers
-        {
-            get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
-        }
 
         /// <summary>The fields as application/x-www-form-urlencoded bytes.</summary>
         public byte[] data

@@ -16,12 +16,6 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
     }
 
-    public enum ForceMode2D
-    {
-        Force = 0,
-        Impulse = 1,
-    }
-
     /// <summary>
     /// Moved by the loop's fixed step when not kinematic: forces, gravity (scaled) and drag change
     /// the velocity, which moves the transform.
@@ -35,19 +29,11 @@ namespace UnityEngine
         public float drag { get; set; }
         public float mass { get; set; } = 1f;
         public float gravityScale { get; set; } = 1f;
-        public float angularVelocity { get; set; }
         private Vector2 force;
 
-        public Vector2 position
+        public void AddForce(Vector2 f)
         {
-            get { return transform.position; }
-            set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
-        }
-
-        public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force)
-        {
-            if (mode == ForceMode2D.Impulse) velocity += f / mass;
-            else force += f;
+            force += f;
         }
 
         internal void Step(float dt)
@@ -72,8 +58,6 @@ namespace UnityEngine
         public Collision2D(GameObject other) { this.other = other; }
 
         public GameObject gameObject { get { return other; } }
-        public Transform transform { get { return other.transform; } }
-        public Rigidbody2D rigidbody { get { return other.GetComponent<Rigidbody2D>(); } }
     }
 
     public static partial class StubHost
@@ -107,12 +91,10 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text { get; set; } = string.Empty;
-        public int fontSize { get; set; } = 14;
     }
 
     public class Selectable : MonoBehaviour
     {
-        public bool interactable { get; set; } = true;
     }
 
     public class Slider : Selectable

@@ -49,7 +49,6 @@ namespace UnityEngine
         internal static int screenWidth = 1280;
         internal static int screenHeight = 720;
         internal static bool mouseDown;
-        internal static Vector2 mousePosition;
         internal static Vector2 guiOffset;
         internal static float time;
         internal static float deltaTime;
@@ -89,8 +88,6 @@ namespace UnityEngine
         public static void SetScreen(int width, int height) { screenWidth = width; screenHeight = height; }
 
         public static void SetMouse(bool down) { mouseDown = down; }
-
-        public static void SetMouse(bool down, Vector2 position) { mouseDown = down; mousePosition = position; }
 
         /// <summary>The next OnGUI pass answers true to the one button that holds this point.</summary>
         public static void Click(Vector2 position) { clicks.Add(position); }

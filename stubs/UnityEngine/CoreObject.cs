@@ -55,12 +55,6 @@ namespace UnityEngine
 
         public static void DestroyObject(Object obj, float t = 0f) { Destroy(obj, t); }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (obj == null) return;
-            StubHost.DestroyNow(obj);
-        }
-
         public static void DontDestroyOnLoad(Object target) { }
 
         public static T Instantiate<T>(T original) where T : Object
@@ -137,8 +131,6 @@ namespace UnityEngine
 
         public Transform transform { get { return _transform; } }
         public GameObject gameObject { get { return this; } }
-        public int layer { get; set; }
-        public string tag { get; set; }
 
         public bool activeSelf { get { return _activeSelf; } }
 
@@ -253,10 +245,7 @@ namespace UnityEngine
             set { _gameObject.name = value; }
         }
 
-        public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
-
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return _gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
@@ -284,10 +273,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled
-        {
-            get { return _enabled && gameObject != null && gameObject.activeInHierarchy; }
-        }
     }
 
     public class Coroutine
@@ -308,8 +293,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public class WaitForEndOfFrame : YieldInstruction { }
-
     public class MonoBehaviour : Behaviour
     {
         [NonSerialized] internal bool awoken;
@@ -318,20 +301,12 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Coroutine> coroutines = new List<Coroutine>();
         [NonSerialized] internal readonly List<StubHost.Invocation> invokes = new List<StubHost.Invocation>();
 
-        public bool useGUILayout { get; set; }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             var co = new Coroutine { routine = routine, owner = this };
             coroutines.Add(co);
             StubHost.Step(co);
             return co;
-        }
-
-        public Coroutine StartCoroutine(string methodName)
-        {
-            var m = StubHost.FindMethod(GetType(), methodName, 0);
-            return StartCoroutine((IEnumerator)m.Invoke(this, null));
         }
 
         public void StopCoroutine(Coroutine co)
@@ -344,11 +319,6 @@ namespace UnityEngine
             foreach (var co in coroutines.Where(c => c.routine == routine).ToArray()) StopCoroutine(co);
         }
 
-        public void StopAllCoroutines()
-        {
-            foreach (var co in coroutines.ToArray()) StopCoroutine(co);
-        }
-
         public void Invoke(string methodName, float time)
         {
             invokes.Add(new StubHost.Invocation { method = methodName, at = Time.time + time, rate = -1 });
@@ -359,16 +329,9 @@ namespace UnityEngine
             invokes.Add(new StubHost.Invocation { method = methodName, at = Time.time + time, rate = repeatRate });
         }
 
-        public void CancelInvoke() { invokes.Clear(); }
-
-        public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
-
-        public bool IsInvoking(string methodName) { return invokes.Any(i => i.method == methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform _parent;
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
@@ -393,15 +356,9 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public Transform root { get { return _parent == null ? this : _parent.root; } }
-
         public int childCount { get { return children.Count; } }
 
         public Transform GetChild(int index) { return children[index]; }
-
-        public Transform Find(string n) { return children.FirstOrDefault(c => c.name == n); }
-
-        public int GetSiblingIndex() { return _parent == null ? 0 : _parent.children.IndexOf(this); }
 
         public void SetSiblingIndex(int index)
         {
@@ -410,9 +367,6 @@ namespace UnityEngine
             list.Remove(this);
             list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
         }
-
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
         /// <summary>Rotation does not turn positions here: a child's world position is its
         /// parent's plus the parent-scaled local position.</summary>
@@ -450,8 +404,6 @@ namespace UnityEngine
 
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
-        public void Translate(Vector3 v) { localPosition += v; }
-
         public void SetParent(Transform p) { SetParent(p, true); }
 
         public void SetParent(Transform p, bool worldPositionStays)
@@ -475,13 +427,6 @@ namespace UnityEngine
             if (was != now) StubHost.ActiveChanged(gameObject, now);
         }
 
-        public bool IsChildOf(Transform p)
-        {
-            for (var t = this; t != null; t = t._parent) if (t == p) return true;
-            return false;
-        }
-
-        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
     }
 
     public class RectTransform : Transform
@@ -530,8 +475,6 @@ namespace UnityEngine
         {
             var t = (Transform)Activator.CreateInstance(src.transform.GetType(), true);
             var go = new GameObject(name, t, false);
-            go.layer = src.layer;
-            go.tag = src.tag;
             map[src] = go;
             map[src.transform] = t;
             t.localPosition = src.transform.localPosition;
