@@ -23,6 +23,7 @@ namespace Tests
 
         private readonly List<string> seen = new List<string>();
         private TMenuCtl ctl;
+        private KLoadingController loading;
 
         public MenuTests()
         {
@@ -35,6 +36,7 @@ namespace Tests
                 StubHost.SetAsset(id, prefab);
             }
             ctl = new GameObject("menus").AddComponent<TMenuCtl>();
+            loading = new GameObject("loading").AddComponent<KLoadingController>();
             var watch = new GameObject("watch").AddComponent<Watch>();
             watch.seen = seen;
             StubHost.Frame();
@@ -65,6 +67,7 @@ namespace Tests
             StubHost.Frame();
             Assert.Equal(new[] { "A" }, Stack());
             Assert.True(ctl.transform.GetChild(0).GetComponent<TMenu>().useMask);
+            Assert.False(loading.gameObject.activeSelf); // it shows only behind "main"
             ctl.PushMenu("B");
             StubHost.Frame();
             ctl.ReplaceMenu("C", "dc");
