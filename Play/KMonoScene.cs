@@ -99,7 +99,6 @@ namespace Play
         public static KMonoScene BuildGame()
         {
             var s = new KMonoScene();
-            Time.fixedDeltaTime = 0.02f;
             // The camera sees x -12..12 and y 0..24; the craft starts at y 11.
             StubHost.viewRect = new Rect(-12, 0, 24, 24);
             Sprite blank = StubHost.NewSprite("blank", 64, 64);

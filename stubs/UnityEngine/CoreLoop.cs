@@ -116,17 +116,6 @@ namespace UnityEngine
             return o;
         }
 
-        internal static Object CloneAsset(Object o)
-        {
-            var c = (Object)Activator.CreateInstance(o.GetType(), true);
-            foreach (var f in o.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-            {
-                if (!f.IsInitOnly) f.SetValue(c, f.GetValue(o));
-            }
-            c.name = o.name + "(Clone)";
-            return c;
-        }
-
         // ------------------------------------------------------------------ scene
 
         internal static IEnumerable<GameObject> SceneObjects() { return scene.Where(g => !g.destroyed).ToArray(); }
@@ -153,7 +142,8 @@ namespace UnityEngine
             if (mb.enabled && c.gameObject.activeInHierarchy) EnableBehaviour(mb);
         }
 
-        /// <summary>Runs Awake and OnEnable over a new clone, parents first.</summary>
+        /// <summary>Runs Awake and OnEnable over a new clone or a newly active hierarchy, parents
+        /// first.</summary>
         internal static void Activate(GameObject root)
         {
             if (!root.activeInHierarchy) return;
@@ -165,16 +155,12 @@ namespace UnityEngine
         internal static void ActiveChanged(GameObject go, bool active)
         {
             if (go.isAsset) return;
-            var all = Behaviours(go, true).Where(b => b.gameObject.activeInHierarchy == active).ToList();
             if (active)
             {
-                foreach (var mb in all) Awake(mb);
-                foreach (var mb in all) if (mb.enabled && mb.gameObject.activeInHierarchy) EnableBehaviour(mb);
+                Activate(go);
+                return;
             }
-            else
-            {
-                foreach (var mb in all) DisableBehaviour(mb);
-            }
+            foreach (var mb in Behaviours(go, true)) DisableBehaviour(mb);
         }
 
         static IEnumerable<MonoBehaviour> Behaviours(GameObject go, bool includeInactive)

@@ -62,27 +62,15 @@ namespace UnityEngine
             return (T)Instantiate((Object)original);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            T o = Instantiate(original);
-            GameObject go = o is Component ? ((Component)(Object)o).gameObject : o as GameObject;
-            if (go != null) go.transform.SetParent(parent, false);
-            return o;
-        }
-
         public static Object Instantiate(Object original)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             var go = original as GameObject;
             var comp = original as Component;
-            if (go == null && comp == null)
-            {
-                return StubHost.CloneAsset(original);
-            }
             GameObject src = go ?? comp.gameObject;
             GameObject clone = Cloner.Clone(src);
             if (go != null) return clone;
-            int idx = Array.IndexOf(src.components.ToArray(), comp);
+            int idx = src.components.IndexOf(comp);
             return clone.components[idx];
         }
 
