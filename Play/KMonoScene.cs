@@ -20,6 +20,7 @@ namespace Play
         public GMenuController menus;
         public FGameController game;
         public HFly fly;
+        public FloatItem floater;
 
         /// <summary>
         /// Points Application.dataPath at the shipped Resources and persistentDataPath at the save
@@ -144,6 +145,10 @@ namespace Play
             s.game.icePrefab = ItemPrefab("ice", StubHost.NewSprite("ice", 64, 64));
             s.game.creatorList1 = new[] { Creator(gameGo, 14, 5), Creator(gameGo, 14, 18) };
             s.game.creatorList2 = new[] { Creator(gameGo, 14, 11) };
+            var floatGo = Child(gameGo, "float");
+            floatGo.transform.localPosition = new Vector3(0, 20, 0);
+            floatGo.AddComponent<SpriteRenderer>().sprite = blank;
+            s.floater = floatGo.AddComponent<FloatItem>();
             return s;
         }
 

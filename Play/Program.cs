@@ -88,6 +88,7 @@ namespace Play
                 Console.WriteLine("fan: {0}  sound: {1}", fan.isShow ? "open" : "closed", RennoTo.KAudio.sfxEnable ? "on" : "off");
             }
             Console.WriteLine("craft: height {0:0.0}  {1}", scene.fly.transform.localPosition.y, scene.game.rig.isKinematic ? "parked" : "flying");
+            Console.WriteLine("float: x {0:0.0}", scene.floater.transform.localPosition.x);
             var items = scene.game.itemContainer.GetComponentsInChildren<MItem>()
                 .Where(i => i.transform.localPosition.x > -100).ToArray();
             Console.WriteLine("items: {0}", items.Length == 0 ? "none" : string.Join(", ",
@@ -108,7 +109,7 @@ namespace Play
         static int RunKMonoTest()
         {
             KMonoScene.BuildKMonoTest();
-            bool pushed = false;
+            bool pushed = false, popped = false;
             for (int i = 0; i < 600 && !StubHost.quitRequested; i++)
             {
                 StubHost.Frame(1f / 60f);
@@ -119,13 +120,14 @@ namespace Play
                 }
                 if (pushed && !shows)
                 {
+                    popped = true;
                     StubHost.Frame(1f / 60f);
                     break;
                 }
             }
             foreach (var l in StubHost.logs) Console.WriteLine("log: " + l);
-            Console.WriteLine(pushed ? "Loading pushed and popped." : "Loading never showed.");
-            return pushed ? 0 : 1;
+            Console.WriteLine(popped ? "Loading pushed and popped." : pushed ? "Loading was pushed but never popped." : "Loading never showed.");
+            return popped ? 0 : 1;
         }
     }
 }

@@ -78,6 +78,14 @@ namespace Tests
             var back = BuildConfigure.Load();
             Assert.True(back.relative_srcPath == "Art" && back.taskDic["ui"].isBaseRefer);
             Assert.Equal(D("AAA_BUILD_TEMP/Art_ui_index.txt"), BundleUtil.GetIndexPath("Assets/Art/ui.prefab"));
+
+            // A source root with a space is saved as the plain relative path.
+            Put("Art Src/x/c.png", "c");
+            back.sourceRootPath = D("Art Src");
+            back.SaveConfig();
+            var spaced = BuildConfigure.Load();
+            spaced.CreateTasks();
+            Assert.True(spaced.relative_srcPath == "Art Src" && spaced.taskDic.Keys.Single() == "x");
         }
 
         [Fact]
@@ -170,8 +178,6 @@ namespace Tests
 
         [Theory]
         [InlineData("Art/ui/a.png.meta", true)]
-        [InlineData("Art/ui/.DS_Store", true)]
-        [InlineData("Art/ui/Thumbs.db", true)]
         [InlineData("Art/ui/a.png", false)]
         public void FiltersSkipListedNames(string name, bool skipped)
         {

@@ -57,7 +57,8 @@ namespace Tests
         [InlineData(1280, 720, true, true, false)]
         [InlineData(960, 640, true, false, true)]
         [InlineData(1024, 768, false, true, true)]
-        [InlineData(960, 640, false, false, false)]
+        [InlineData(960, 640, false, true, false)]
+        [InlineData(1024, 768, true, false, false)]
         public void AdapterActsOnItsRatiosOnlyAndResetsNeverStack(int w, int h, bool wh32, bool wh43, bool acts)
         {
             StubHost.SetScreen(w, h);

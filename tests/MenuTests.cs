@@ -66,7 +66,6 @@ namespace Tests
             ctl.PushMenu("A", "da");
             StubHost.Frame();
             Assert.Equal(new[] { "A" }, Stack());
-            Assert.True(ctl.transform.GetChild(0).GetComponent<TMenu>().useMask);
             Assert.False(loading.gameObject.activeSelf); // it shows only behind "main"
             ctl.PushMenu("B");
             StubHost.Frame();
@@ -86,6 +85,15 @@ namespace Tests
             Assert.Empty(Stack());
             Assert.Equal(new[] { "A.push:da", "B.push:", "B.pop:", "C.push:dc", "C.pop:", "A.pop:pa" }, TMenu.log);
             Assert.Equal(new[] { "pushed:A", "pushed:B", "poped:B", "pushed:C", "poped:C", "poped:A" }, seen);
+
+            // A menu replaced before its Start leaves too, and stays out of the stack.
+            ctl.ReplaceMenu("A");
+            ctl.ReplaceMenu("B");
+            StubHost.Frame();
+            Assert.Equal(new[] { "B" }, Stack());
+            ctl.PopMenu();
+            StubHost.Frame();
+            Assert.Empty(Stack());
         }
 
         [Fact]

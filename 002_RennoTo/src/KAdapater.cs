@@ -47,20 +47,19 @@ public class KAdapater : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Ratio checks by rounding: 1024x768 gives 1.333, times 3 rounds to 4 (4:3); 960x640 gives
-	/// 1.5, times 2 is 3 (3:2). 16:9 matches neither.
+	/// Ratio checks by rounding to twelfths: 1024x768 gives 1.333, times 12 is 16 (4:3); 960x640
+	/// gives 1.5, times 12 is 18 (3:2). 16:9 (21) and 16:10 (19) match neither.
 	/// </summary>
 	protected bool NeedReset()
 	{
 		float f = 1.0f * Screen.width/Screen.height;
 		int wh = 0;
-		wh = Mathf.RoundToInt(f*3);
-		if(wh==4 && WH_4_3)
+		wh = Mathf.RoundToInt(f*12);
+		if(wh==16 && WH_4_3)
 		{
 			return true;
 		}
-		wh = Mathf.RoundToInt(f*2);
-		if(wh==3 && WH_3_2)
+		if(wh==18 && WH_3_2)
 		{
 			return true;
 		}

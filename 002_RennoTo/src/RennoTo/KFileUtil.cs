@@ -32,7 +32,7 @@ namespace RennoTo{
 				// The trailing "/." makes the base Uri treat curPath as a directory, so the result
 				// is relative to curPath itself rather than to its parent.
 				var baseUri = new Uri(curPath + "/.");
-				rp= baseUri.MakeRelativeUri(uri).ToString();
+				rp= Uri.UnescapeDataString(baseUri.MakeRelativeUri(uri).ToString());
 			}catch(Exception){
 			}
 			return rp;

@@ -98,14 +98,17 @@ namespace KMono.Feature
 
         /// <summary>
         /// Removing it from the facade runs its OnPop with the data, which by default removes it
-        /// from the scene.
+        /// from the scene; a menu that has not started is not registered, and leaves at once.
         /// </summary>
         protected void PopMono(KMonoController mc, object d)
         {
             menus.Remove(mc);
             layers.Remove(mc);
             mc.PushV<object>(K_POP, d);
-            facade.RemoveVC(mc.Name);
+            if (!facade.RemoveVC(mc.Name))
+            {
+                mc.RemoveFromScene();
+            }
 
             SendNotice(KConstants.Notice.MENU_POPED, mc.menuId);
         }
