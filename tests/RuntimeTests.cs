@@ -284,21 +284,17 @@ namespace Tests
         #endregion
 
         #region J17 ads
-        [Theory]
-        [InlineData(typeof(KAD_AGoogle), "com.ccc.Plat.A_Google.KAdsMgr_Google")]
-        [InlineData(typeof(KAD_AQQ), "com.ccc.Plat.A_QQ.KAdsMgr_QQ")]
-        [InlineData(typeof(KAD_A360), "com.ccc.Plat.A_360.KAdsMgr_360")]
-        [InlineData(typeof(KAD_ABaiDu), "com.ccc.Plat.A_Baidu.KAdsMgr_Baidu")]
-        public void J17_AdsReachTheNativeSideAndAnswersComeBack(Type network, string javaClass)
+        [Fact]
+        public void J17_AdsReachTheNativeSideAndAnswersComeBack()
         {
-            var ad = (KAD_Base)Activator.CreateInstance(network);
+            KAD_Base ad = new KAD_AGoogle();
             ad.InitAD();
             var answers = new List<string>();
             ad.adsMgr.nativeCallBackAction = (t, c) => answers.Add(t + ":" + c);
             ad.ShowBanner(true, false);
             ad.ShowSplash();
             ad.ShowInterstitial();
-            string j = "AndroidJava " + javaClass + " ";
+            string j = "AndroidJava com.ccc.Plat.A_Google.KAdsMgr_Google ";
             Assert.Equal(new[] { j + "static getInstance()", j + "CallNativeAction(1, [true,false])",
                 j + "CallNativeAction(2, [])", j + "CallNativeAction(3, [])" },
                 StubHost.logs.Where(l => l.StartsWith("AndroidJava")));

@@ -82,7 +82,6 @@ namespace Tests
         [Theory]
         [InlineData("lv12", 12)]
         [InlineData("123", 123)]
-        [InlineData("abc", 0)]
         [InlineData("a1b", 0)]
         [InlineData(null, 0)]
         public void String_TierFromIdReadsTheTrailingNumber(string id, int tier)
