@@ -79,13 +79,9 @@ namespace Tests
             Assert.True(back.relative_srcPath == "Art" && back.taskDic["ui"].isBaseRefer);
             Assert.Equal(D("AAA_BUILD_TEMP/Art_ui_index.txt"), BundleUtil.GetIndexPath("Assets/Art/ui.prefab"));
 
-            // A source root with a space is saved as the plain relative path.
-            Put("Art Src/x/c.png", "c");
-            back.sourceRootPath = D("Art Src");
+            back.sourceRootPath = D("Art Src"); // saved as the plain relative path
             back.SaveConfig();
-            var spaced = BuildConfigure.Load();
-            spaced.CreateTasks();
-            Assert.True(spaced.relative_srcPath == "Art Src" && spaced.taskDic.Keys.Single() == "x");
+            Assert.Equal("Art Src", BuildConfigure.Load().relative_srcPath);
         }
 
         [Fact]

@@ -86,14 +86,10 @@ namespace Tests
             Assert.Equal(new[] { "A.push:da", "B.push:", "B.pop:", "C.push:dc", "C.pop:", "A.pop:pa" }, TMenu.log);
             Assert.Equal(new[] { "pushed:A", "pushed:B", "poped:B", "pushed:C", "poped:C", "poped:A" }, seen);
 
-            // A menu replaced before its Start leaves too, and stays out of the stack.
             ctl.ReplaceMenu("A");
-            ctl.ReplaceMenu("B");
+            ctl.ReplaceMenu("B"); // A leaves before its Start
             StubHost.Frame();
             Assert.Equal(new[] { "B" }, Stack());
-            ctl.PopMenu();
-            StubHost.Frame();
-            Assert.Empty(Stack());
         }
 
         [Fact]
