@@ -58,7 +58,7 @@ namespace Tests
             // Over one loop it swings from one end to the other and back, through the middle.
             Assert.Equal(new[] { 0f, 0f }, new[] { ys[1], ys[5] });
             Assert.Equal(new[] { -10f, 10f }, new[] { ys[3], ys[7] }.OrderBy(y => y));
-            Assert.Equal(new Vector3(0, 0, 90), spin.transform.localEulerAngles);
+            Assert.Equal(new Vector3(0, 0, 90), spin.transform.localRotation.eulerAngles);
         }
 
         [Fact]

@@ -233,7 +233,7 @@ namespace Tests
 
         static string[] Playing(KAudio a)
         {
-            return a.GetComponents<AudioSource>().Where(s => s.isPlaying)
+            return a.GetComponentsInChildren<AudioSource>().Where(s => s.isPlaying)
                 .Select(s => s.clip.name + (s.loop ? "~" : "")).OrderBy(n => n).ToArray();
         }
 
@@ -271,7 +271,7 @@ namespace Tests
             KAudio.PlayMusic("m2");
             StubHost.Run(1f);           // music loops on
             Assert.Equal(new[] { "m2~" }, Playing(a));
-            Assert.Equal(3, a.GetComponents<AudioSource>().Length);
+            Assert.Equal(3, a.GetComponentsInChildren<AudioSource>().Length);
             KAudio.PlaySFX("b");
             KAudio.PlaySFX("c", 44100); // one second late, so it lasts 1.5 s
             KAudio.StopSFX("b");

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -20,7 +19,7 @@ namespace Tests
         public void J19_TweensMoveAndColourOnTheLoop()
         {
             var go = new GameObject("panel", typeof(RectTransform));
-            var img = go.AddComponent<Image>();
+            var color = Color.white;
             var move = go.AddComponent<KTweenVector3>();
             move.duration = 1;
             move.end = new Vector3(100, -50, 10);
@@ -31,16 +30,16 @@ namespace Tests
             fade.duration = 0.5f;
             fade.start = Color.white;
             fade.end = new Color(0, 0.5f, 1, 0);
-            fade.StartTween(c => img.color = c);
+            fade.StartTween(c => color = c);
 
             StubHost.Frame(0.25f);
             Assert.Equal(new Vector3(25, -12.5f, 2.5f), go.transform.localPosition);
-            Assert.Equal(new Color(0.5f, 0.75f, 1, 0.5f), img.color);
+            Assert.Equal(new Color(0.5f, 0.75f, 1, 0.5f), color);
             Assert.Equal(0.25f, move.percent);
 
             StubHost.Run(0.75f, 0.25f);
             Assert.Equal(new Vector3(100, -50, 10), go.transform.localPosition);
-            Assert.Equal(fade.end, img.color);
+            Assert.Equal(fade.end, color);
             Assert.False(move.isPlaying);
             Assert.Equal(1, ends.Count(b => b));
         }

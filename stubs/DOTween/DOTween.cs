@@ -53,13 +53,8 @@ namespace DG.Tweening
 
     public class DOTween : IDOTweenInit
     {
-        public static LogBehaviour logBehaviour = LogBehaviour.ErrorsOnly;
-        public static bool useSafeMode = true;
-
         public static IDOTweenInit Init(bool? recycleAllByDefault = null, bool? useSafeMode = null, LogBehaviour? logBehaviour = null)
         {
-            if (useSafeMode != null) DOTween.useSafeMode = useSafeMode.Value;
-            if (logBehaviour != null) DOTween.logBehaviour = logBehaviour.Value;
             return new DOTween();
         }
 

@@ -25,17 +25,6 @@ namespace UnityEngine
             Print(methodName, args);
         }
 
-        public ReturnType Call<ReturnType>(string methodName, params object[] args)
-        {
-            Print(methodName, args);
-            return Result<ReturnType>();
-        }
-
-        public void CallStatic(string methodName, params object[] args)
-        {
-            Print("static " + methodName, args);
-        }
-
         public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
         {
             Print("static " + methodName, args);

@@ -37,11 +37,6 @@ namespace UnityEngine
             }
         }
 
-        public void Play()
-        {
-            Play(0);
-        }
-
         /// <summary>The delay is in samples at 44100 Hz, as in Unity.</summary>
         public void Play(ulong delay)
         {

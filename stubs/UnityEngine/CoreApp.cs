@@ -13,19 +13,13 @@ namespace UnityEngine
     public enum LogType
     {
         Error = 0,
-        Assert = 1,
-        Warning = 2,
         Log = 3,
         Exception = 4,
     }
 
     public enum SystemLanguage
     {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English,
-        Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian,
-        Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian,
-        Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified,
-        ChineseTraditional, Unknown,
+        Chinese, English,
     }
 
     public static class Application
@@ -72,9 +66,7 @@ namespace UnityEngine
         }
 
         public static void Log(object message) { Write(message, LogType.Log, Environment.StackTrace); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogError(object message) { Write(message, LogType.Error, Environment.StackTrace); }
-        public static void LogError(object message, Object context) { LogError(message); }
 
         public static void LogException(Exception ex)
         {
@@ -157,13 +149,6 @@ namespace UnityEngine
             return Values.TryGetValue(key, out v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out r) ? r : defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            string v;
-            float r;
-            return Values.TryGetValue(key, out v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out r) ? r : defaultValue;
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             string v;
@@ -177,13 +162,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         private readonly byte[] _bytes;
-
-        public TextAsset() : this(string.Empty) { }
-
-        public TextAsset(string text)
-        {
-            _bytes = Encoding.UTF8.GetBytes(text ?? string.Empty);
-        }
 
         internal TextAsset(byte[] bytes) { _bytes = bytes; }
 
@@ -267,8 +245,6 @@ namespace UnityEngine
         private readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 
         public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
-
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString(CultureInfo.InvariantCulture)); }
 
         /// <summary>The fields as application/x-www-form-urlencoded bytes.</summary>
         public byte[] data

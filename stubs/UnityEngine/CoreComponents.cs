@@ -22,8 +22,6 @@ namespace UnityEngine
     /// </summary>
     public class Rigidbody2D : Component
     {
-        public static Vector2 gravity = new Vector2(0, -9.81f);
-
         public Vector2 velocity { get; set; }
         public bool isKinematic { get; set; }
         public float drag { get; set; }
@@ -43,7 +41,7 @@ namespace UnityEngine
                 force = Vector2.zero;
                 return;
             }
-            var v = velocity + (force / mass + gravity * gravityScale) * dt;
+            var v = velocity + (force / mass + new Vector2(0, -9.81f) * gravityScale) * dt;
             v = v * (1f / (1f + dt * drag));
             velocity = v;
             force = Vector2.zero;
@@ -74,7 +72,6 @@ namespace UnityEngine.UI
 {
     public class Graphic : MonoBehaviour
     {
-        public Color color { get; set; } = Color.white;
         public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
 
@@ -100,14 +97,13 @@ namespace UnityEngine.UI
     public class Slider : Selectable
     {
         private float _value;
-        public float minValue { get; set; }
         public float maxValue { get; set; } = 1f;
 
-        /// <summary>Clamped to minValue..maxValue, as the slider's handle would be.</summary>
+        /// <summary>Clamped to 0..maxValue, as the slider's handle would be.</summary>
         public float value
         {
             get { return _value; }
-            set { _value = Mathf.Clamp(value, minValue, maxValue); }
+            set { _value = Mathf.Clamp(value, 0f, maxValue); }
         }
     }
 

@@ -11,15 +11,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Method | AttributeTargets.Property)]
     public class HideInInspector : Attribute { }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public class SerializeField : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public class RequireComponent : Attribute
-    {
-        public RequireComponent(Type t) { }
-    }
-
     public class Object
     {
         private static int nextId;
@@ -39,8 +30,6 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-
-        public static implicit operator bool(Object o) { return o != null; }
 
         public override bool Equals(object o) { return this == (o as Object) && (o == null || o is Object); }
         public override int GetHashCode() { return id; }
@@ -87,8 +76,6 @@ namespace UnityEngine
         private bool _activeSelf = true;
         private Transform _transform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -118,7 +105,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return _transform; } }
-        public GameObject gameObject { get { return this; } }
 
         public bool activeSelf { get { return _activeSelf; } }
 
@@ -227,17 +213,9 @@ namespace UnityEngine
 
         public Transform transform { get { return _gameObject.transform; } }
 
-        public new string name
-        {
-            get { return _gameObject.name; }
-            set { _gameObject.name = value; }
-        }
-
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
-        public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return _gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string methodName, object value = null) { _gameObject.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -302,11 +280,6 @@ namespace UnityEngine
             if (co != null) { co.done = true; coroutines.Remove(co); }
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var co in coroutines.Where(c => c.routine == routine).ToArray()) StopCoroutine(co);
-        }
-
         public void Invoke(string methodName, float time)
         {
             invokes.Add(new StubHost.Invocation { method = methodName, at = Time.time + time, rate = -1 });
@@ -369,19 +342,6 @@ namespace UnityEngine
             get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); }
         }
 
-        public Quaternion rotation
-        {
-            get { return _parent == null ? localRotation : Quaternion.Euler(_parent.rotation.eulerAngles + localRotation.eulerAngles); }
-        }
-
-        public Vector3 localEulerAngles
-        {
-            get { return localRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
-        }
-
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
-
         static Vector3 Div(Vector3 a, Vector3 b)
         {
             return new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
@@ -420,7 +380,6 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta { get; set; }
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 
         /// <summary>Anchors are taken as met at the parent's centre, so this is the local x and y.</summary>
         public Vector2 anchoredPosition
@@ -429,16 +388,17 @@ namespace UnityEngine
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
         }
 
+        /// <summary>The pivot is taken at the centre.</summary>
         public Rect rect
         {
-            get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); }
+            get { return new Rect(-sizeDelta.x * 0.5f, -sizeDelta.y * 0.5f, sizeDelta.x, sizeDelta.y); }
         }
 
         internal override void CopyFrom(Transform t)
         {
             base.CopyFrom(t);
             var rt = t as RectTransform;
-            if (rt != null) { sizeDelta = rt.sizeDelta; pivot = rt.pivot; }
+            if (rt != null) sizeDelta = rt.sizeDelta;
         }
     }
 
@@ -469,7 +429,7 @@ namespace UnityEngine
             t.localScale = src.transform.localScale;
             t.localRotation = src.transform.localRotation;
             var srt = src.transform as RectTransform;
-            if (srt != null) { ((RectTransform)t).sizeDelta = srt.sizeDelta; ((RectTransform)t).pivot = srt.pivot; }
+            if (srt != null) ((RectTransform)t).sizeDelta = srt.sizeDelta;
             if (parent != null) { t._parent = parent; parent.children.Add(t); }
             StubHost.SetActiveSilently(go, src.activeSelf);
             foreach (var c in src.components.Skip(1))
@@ -495,7 +455,7 @@ namespace UnityEngine
                 foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsNotSerialized || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
-                    bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), true) || type.Assembly == stand;
+                    bool serialized = f.IsPublic || type.Assembly == stand;
                     if (!serialized) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }
