@@ -113,6 +113,11 @@ namespace Tests
             cfg.SaveToFile();
             var back = BaseConfigure.Load<OTAConfigure>("android");
             Assert.True(back.task.macroTask && back.GetTask("ArtOTA/scene").isScene && back.zipPath == D("zip"));
+            File.SetLastWriteTime(D("StreamingAssets/ota/ArtOTA_snd.unity3d"), DateTime.Now.AddSeconds(-50));
+            Put("ArtOTA/snd/b.wav", "edited"); // in place: the folder's own time stays
+            Directory.SetLastWriteTime(D("ArtOTA/snd"), DateTime.Now.AddSeconds(-100));
+            cfg.AutoCheck();
+            Assert.True(cfg.GetTask("ArtOTA/snd").enable);
         }
 
         [Fact]

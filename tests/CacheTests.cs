@@ -33,6 +33,15 @@ namespace Tests
             Assert.Equal("two", pool.Load<TextAsset>("pool/t2").text);
             Assert.NotSame(t1, pool.Load<TextAsset>("pool/t1"));
             Assert.Null(pool.Load<TextAsset>("pool/none"));
+
+            var prefabs = KPool.GetInstance("J07p_" + Guid.NewGuid());
+            prefabs.Init(1, CacheType.FIFO);
+            StubHost.SetAsset("p1", StubHost.NewPrefab("p1"));
+            StubHost.SetAsset("p2", StubHost.NewPrefab("p2"));
+            int logged = StubHost.logs.Count;
+            prefabs.Load<GameObject>("p1");
+            prefabs.Load<GameObject>("p2"); // evicts p1
+            Assert.Equal(logged, StubHost.logs.Count);
         }
 
         /// <summary>Cap 2; pushes are "key" or "key+priority" (PQ); lists the keys dropped.</summary>

@@ -93,6 +93,10 @@ namespace Tests
             Assert.Equal("A_Google", SSBuild.platString);
             Assert.Equal("https://studio.example/kmono/A_Google", AppMgr.Instance.download_URL);
             Assert.Equal("zs", KLocale.curLan);
+            StubHost.systemLanguage = SystemLanguage.ChineseSimplified;
+            Assert.Equal("zs", AppMgr.GetSystemLanuage());
+            StubHost.systemLanguage = SystemLanguage.ChineseTraditional;
+            Assert.Equal("zs", AppMgr.GetSystemLanuage());
             Assert.Equal("main", s.main.menuId);
             // While the app is enabled its log handler adds each error's stack trace.
             int n = StubHost.logs.Count;
@@ -432,6 +436,13 @@ namespace Tests
             StubHost.Run(5.1f);
             Assert.False(fan.isShow || b1.gameObject.activeSelf);
             Assert.Equal(Vector3.zero, b1.localPosition);
+
+            fan.u_Container = new GameObject("one").transform; // a lone child sits at the start angle
+            var only = new GameObject("only").transform;
+            only.SetParent(fan.u_Container, false);
+            fan.OnClick();
+            StubHost.Run(0.2f);
+            Assert.Equal(new Vector3(100, 0, 0), only.localPosition);
         }
 
         [Fact]

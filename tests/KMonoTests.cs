@@ -41,7 +41,7 @@ namespace Tests
         public class TMono : KMonoController
         {
             public List<string> got = new List<string>();
-            protected override void InitNoticeList() { AddInterest("act", (n, b, t) => got.Add("act:" + b)); }
+            protected override void InitNoticeList() { AddInterest("act", (n, b, t) => got.Add("act:" + b)); AddInterest("plain"); }
             protected override void MonoHandleNotice(INotice notice) { got.Add("mono:" + notice.Name); }
             protected override void OnPush(object d = null) { got.Add("push:" + d); }
             protected override void OnPop(object d = null) { got.Add("pop:" + d); base.OnPop(d); }
@@ -70,6 +70,7 @@ namespace Tests
             Assert.Equal(2, vc.got.Count);
             Assert.Equal(1, vc.reg);
             Assert.Equal(1, vc.rem);
+            Assert.NotEqual(KConstants.Notice.REMOTE_DATA_WILL_RECV, KConstants.Notice.REMOTE_DATA_DID_RECV);
         }
 
         [Fact]
@@ -96,6 +97,14 @@ namespace Tests
             Assert.Same(bp.cfgProxy, vc.Cfg);
             Assert.Same(bp.dataProxy, vc.Data);
             Assert.Same(bp.netProxy, vc.Net);
+
+            Assert.True(fd.RemoveProxy("TData")); // the config is found, the data proxy is made again
+            var third = new KBaseProxy<TCfg, TData, TNet>("third");
+            fd.RegProxy(third);
+            Assert.Same(bp.cfgProxy, third.cfgProxy);
+            Assert.Same(fd.GetProxy<TData>(), third.dataProxy);
+            Assert.NotNull(third.dataProxy);
+            Assert.Equal("http://h/p", new KNetRequest("http://h/p").url);
         }
 
         [Fact]
@@ -128,8 +137,9 @@ namespace Tests
             Assert.Equal("TMono_" + mc.monoId, mc.Name);
             KFacade.GetInstance().SendNotice("act", 1);
             KFacade.GetInstance().SendNotice("other");
+            KFacade.GetInstance().SendNotice("plain");
             // The action takes its notice; the rest go to MonoHandleNotice.
-            Assert.Equal(new[] { "push:pd", "act:1", "mono:other" }, mc.got);
+            Assert.Equal(new[] { "push:pd", "act:1", "mono:other", "mono:plain" }, mc.got);
 
             var made = KMonoController.Create<TMono>("made");
             Assert.Equal(new[] { "push:" }, made.got);

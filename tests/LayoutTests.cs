@@ -51,6 +51,10 @@ namespace Tests
             Assert.Equal(new Vector3(0.5f, 0.5f, 1), bar.localScale);
             Assert.True(android.activeSelf);
             Assert.False(ios.activeSelf);
+            StubHost.platform = RuntimePlatform.IPhonePlayer; // there InIOS, on by default, decides
+            var onIOS = Plat(false);
+            StubHost.Frame();
+            Assert.True(onIOS.activeSelf);
         }
 
         [Theory]

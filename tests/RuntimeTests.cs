@@ -107,6 +107,11 @@ namespace Tests
             }
         }
 
+        class TSocket : KSocket<TPack>
+        {
+            public object ExceptionLock { get { return _lock_exception; } }
+        }
+
         class TCmd : IKCommand
         {
             public byte[] EncodeToSend() { return Encoding.UTF8.GetBytes("cmd"); }
@@ -129,7 +134,7 @@ namespace Tests
             try
             {
                 var rec = new Recorder();
-                var sock = new KSocket<TPack> { packMgr = new TPackMgr(), actionHandler = rec };
+                var sock = new TSocket { packMgr = new TPackMgr(), actionHandler = rec };
                 sock.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
                 var accept = listener.AcceptTcpClientAsync();
                 Assert.True(accept.Wait(5000));
@@ -151,9 +156,18 @@ namespace Tests
                     n += ns.Read(got, n, got.Length - n);
                 Assert.Equal("hi\r\n\u0001\u0002cmd", Encoding.UTF8.GetString(got));
 
-                sock.Close();
+                // The reader, woken by this close, logs what it read or queues its error; either way it
+                // waits till the close is done.
+                var closed = new ManualResetEventSlim();
+                Application.logMessageReceived += (c, st, t) => { if (c.StartsWith("Socket Rec:")) closed.Wait(5000); };
+                sock.DEBUG = true;
+                lock (sock.ExceptionLock) sock.Close();
+                closed.Set();
                 Assert.Equal(0, ns.Read(got, 0, 1));   // the server sees the connection end
                 Assert.True(Pump(() => rec.Of(KNetConst.AC_SOCKET_STATUS_CHANGED).Contains(KSocketStatus.Disconnected)));
+                Assert.True(Pump(() => rec.Of(KNetConst.AC_SOCKET_STATUS_CHANGED).Contains(KSocketStatus.Disconnecting)));
+                StubHost.Frame();   // the reader's own close, flagged after the one above, settles it
+                Assert.Equal(KSocketStatus.Disconnected, sock.status);
                 Assert.Equal(new object[] { KSocketStatus.Connecting, KSocketStatus.Connected },
                     rec.Of(KNetConst.AC_SOCKET_STATUS_CHANGED).Take(2));
                 Assert.False(sock.IsConnected);
@@ -213,6 +227,13 @@ namespace Tests
             bs.ReadSkip(9000);
             bs.Write(big, 0, 5000);
             Assert.Equal(big.Skip(9000).Concat(big.Take(5000)), bs.CopyUnReadBytes());
+
+            var small = new KByteStream(4);   // a partial pack stays: the bytes read before it make room
+            small.Write(new byte[] { 1, 2, 3 });
+            small.ReadSkip(2);
+            small.Write(new byte[] { 4, 5, 6 });
+            Assert.Equal(new byte[] { 3, 4, 5, 6 }, small.CopyUnReadBytes());
+            Assert.Equal(4, small.BytesArray.Length);
         }
         #endregion
 

@@ -83,6 +83,7 @@ namespace Tests
         [InlineData("lv12", 12)]
         [InlineData("123", 123)]
         [InlineData("a1b", 0)]
+        [InlineData("é7", 7)]
         [InlineData(null, 0)]
         public void String_TierFromIdReadsTheTrailingNumber(string id, int tier)
         {

@@ -42,7 +42,7 @@ public class AppMgr: BaseAppMgr
     }
 
     /// <summary>
-    /// Every system language other than Chinese falls back to "en".
+    /// Every system language other than Chinese (generic, simplified or traditional) falls back to "en".
     /// </summary>
     public static string GetSystemLanuage()
     {
@@ -51,6 +51,8 @@ public class AppMgr: BaseAppMgr
         switch (lan)
         {
             case SystemLanguage.Chinese:
+            case SystemLanguage.ChineseSimplified:
+            case SystemLanguage.ChineseTraditional:
                 r = "zs";
                 break;
         }

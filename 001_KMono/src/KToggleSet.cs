@@ -54,8 +54,8 @@ public class KToggleSet: KMono.KMono
     }
 
     /// <summary>
-    /// Spreads the children over an arc from startAngle to endAngle at the given radius. This needs
-    /// at least two children, since it divides by num-1.
+    /// Spreads the children over an arc from startAngle to endAngle at the given radius. A single
+    /// child sits at startAngle.
     /// </summary>
     protected void _Show()
     {
@@ -66,9 +66,9 @@ public class KToggleSet: KMono.KMono
         DoEveryChild((i, ct) =>
         {
             ct.gameObject.SetActive(true);
-            // The division is integer, so the step is cut short. With 0 to 90 and 4 children the
-            // step is 30; with 3 children it is 45.
-            fAngle = startAngle + (endAngle - startAngle) / (num - 1) * i;
+            // The step is a float, so the last child lands on endAngle. With 0 to 90 and 5 children
+            // the step is 22.5; with 3 children it is 45.
+            fAngle = startAngle + (endAngle - startAngle) / (float)Mathf.Max(num - 1, 1) * i;
             fAngle = (float)((fAngle * System.Math.PI) / 180);
 
             osv.y = radius * Mathf.Sin(fAngle);
@@ -101,9 +101,9 @@ public class KToggleSet: KMono.KMono
             ct.DOLocalMove(tgV, duration);
         });
 
-        // This timer is not stored, so a show started within duration can still see its children
-        // turned off.
-        KCoroutines.SetTimeout(() =>
+        // This timer is kept in autoHideObject, so a show started within duration cancels it and
+        // its children stay on.
+        autoHideObject = KCoroutines.SetTimeout(() =>
         {
             DoEveryChild((i, ct) =>
             {

@@ -17,7 +17,8 @@ public class KBomb : MonoBehaviour
 		}
 	}
 	void OnEnable(){
-		// Each enable schedules one more DoBomb call, time seconds later.
+		// Each enable drops any earlier DoBomb call and schedules one, time seconds later.
+		CancelInvoke ("DoBomb");
 		Invoke ("DoBomb", time);
 	}
 }

@@ -18,9 +18,9 @@ public class KPlatAdapater : MonoBehaviour
 
     void Awake()
     {
-        // Active exactly when InAndroid is set, on every platform.
+        // On iOS active exactly when InIOS is set; on every other platform when InAndroid is.
         bool b = false;
-        b = InAndroid;
+        b = Application.platform == RuntimePlatform.IPhonePlayer ? InIOS : InAndroid;
         gameObject.SetActive(b);
     }
 }

@@ -33,11 +33,15 @@ public class KPool
 
     /// <summary>
     /// Evicted assets are unloaded from memory, so callers must not keep using an object after it
-    /// leaves the cache.
+    /// leaves the cache. Prefabs cannot be unloaded one by one, so they go with the unused assets.
     /// </summary>
     protected void DropAction(string name, UnityEngine.Object obj)
     {
-        Resources.UnloadAsset(obj);
+        if (obj is GameObject || obj is Component) {
+            Resources.UnloadUnusedAssets();
+        } else {
+            Resources.UnloadAsset(obj);
+        }
     }
 
     public void Init(int count = 5, CacheType type = CacheType.LRU)

@@ -19,7 +19,12 @@ namespace UnityEngine
 
     public enum SystemLanguage
     {
-        Chinese, English,
+        Chinese, English, ChineseSimplified, ChineseTraditional,
+    }
+
+    public enum RuntimePlatform
+    {
+        LinuxPlayer, IPhonePlayer,
     }
 
     public static class Application
@@ -40,6 +45,7 @@ namespace UnityEngine
         public static string persistentDataPath { get { return StubHost.persistentDataPath; } }
         public static bool isEditor { get { return StubHost.isEditor; } }
         public static SystemLanguage systemLanguage { get { return StubHost.systemLanguage; } }
+        public static RuntimePlatform platform { get { return StubHost.platform; } }
 
         public static void Quit()
         {
@@ -201,7 +207,15 @@ namespace UnityEngine
             return null;
         }
 
-        public static void UnloadAsset(Object assetToUnload) { }
+        /// <summary>Like the engine, refuses game objects and components with an error.</summary>
+        public static void UnloadAsset(Object assetToUnload)
+        {
+            if (assetToUnload is GameObject || assetToUnload is Component)
+                Debug.LogError("UnloadAsset takes single assets, not game objects or components: " + assetToUnload.name);
+        }
+
+        /// <summary>Nothing to free: the host's asset table holds what is loaded.</summary>
+        public static void UnloadUnusedAssets() { }
     }
 
     /// <summary>

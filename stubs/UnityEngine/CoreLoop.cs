@@ -28,11 +28,12 @@ namespace UnityEngine
         internal static bool buildingAsset;
         internal static bool inFixedUpdate;
 
-        /// <summary>What Application.dataPath, persistentDataPath, isEditor and systemLanguage return.</summary>
+        /// <summary>What Application.dataPath, persistentDataPath, isEditor, systemLanguage and platform return.</summary>
         public static string dataPath = Environment.CurrentDirectory;
         public static string persistentDataPath = Environment.CurrentDirectory;
         public static bool isEditor;
         public static SystemLanguage systemLanguage = SystemLanguage.English;
+        public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 
         /// <summary>Set by Application.Quit.</summary>
         public static bool quitRequested;
@@ -77,6 +78,7 @@ namespace UnityEngine
             Time.fixedDeltaTime = 0.02f;
             quitRequested = false;
             isEditor = false;
+            platform = RuntimePlatform.LinuxPlayer;
             mouseDown = false;
             viewRect = new Rect();
             screenWidth = 1280;

@@ -290,6 +290,11 @@ namespace UnityEngine
             invokes.Add(new StubHost.Invocation { method = methodName, at = Time.time + time, rate = repeatRate });
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            invokes.RemoveAll(i => i.method == methodName);
+        }
+
     }
 
     public class Transform : Component

@@ -152,8 +152,8 @@ namespace KMono
         //MonoController has many View element and function
         protected void AddInterest(string name, System.Action<string, object, string> ac = null)
         {
-            // Without a handler, the name is not added, so it never becomes an interest.
-            if (!notices.Contains(name) && ac!=null)
+            // Without a handler, the name is still an interest, and its notices go to MonoHandleNotice.
+            if (!notices.Contains(name))
             {
                 notices.Add(name);
 

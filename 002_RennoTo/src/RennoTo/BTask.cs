@@ -152,10 +152,15 @@ namespace RennoTo
 					DateTime lastModified = File.GetLastWriteTimeUtc (fileName);
 					DateTime lastModified2;
 
-					// For a folder, the directory's own write time is compared, in UTC, with the
-					// bundle's.
+					// For a folder, the newest of the directory's own write time and its files' (the
+					// filtered names aside) is compared, in UTC, with the bundle's.
 					if (isFolder) {
 						lastModified2 = Directory.GetLastWriteTimeUtc (tpath);
+						foreach (string f in Directory.GetFiles (tpath, "*.*", SearchOption.AllDirectories)) {
+							if (!KFileMgr.FilterBundleFileName (f, KFileMgr.FILTER_NAME) && File.GetLastWriteTimeUtc (f) > lastModified2) {
+								lastModified2 = File.GetLastWriteTimeUtc (f);
+							}
+						}
 					} else {
 						lastModified2 = File.GetLastWriteTimeUtc (tpath);
 					}

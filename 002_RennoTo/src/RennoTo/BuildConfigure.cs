@@ -141,7 +141,7 @@ namespace RennoTo
 				scenePath = Path.Combine (Application.dataPath, relative_scenePath);
 			}
 
-			if (plat == null) {
+			if (string.IsNullOrEmpty (plat)) {
 				plat = "ios";
 			}
 		}

@@ -33,11 +33,14 @@ namespace KMono.Feature
         }
 
         public virtual void Reg3Proxy(){
-            // The config proxy stands for all three. Once it is found, the other two are taken as
-            // found.
+            // Each of the three that the lookup missed is registered.
             if(_cfg == null){
                 _cfg = this.RegProxy<CFG>();
+            }
+            if(_gd == null){
                 _gd = this.RegProxy<GD>();
+            }
+            if(_net == null){
                 _net = this.RegProxy<NET>();
             }
         }

@@ -9,7 +9,7 @@ namespace KMono.Feature
         public class Notice{
             public const string REMOTE_CALL_FAILED = "kmoo.notice.remote_call_failed";
             public const string REMOTE_DATA_WILL_RECV = "kmoo.notice.remote_data_will_recv";
-            public const string REMOTE_DATA_DID_RECV = "kmoo.notice.remote_data_will_recv";
+            public const string REMOTE_DATA_DID_RECV = "kmoo.notice.remote_data_did_recv";
             public const string SYSTEM_EXCEPTION = "kmoo.notice.system_exception";
             public const string PUSH_MENU= "kmoo.notice.push_menu";
             public const string REPLACE_MENU= "kmoo.notice.replace_menu";

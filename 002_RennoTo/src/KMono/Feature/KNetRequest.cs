@@ -13,6 +13,7 @@ namespace KMono.Feature
         public float timeOut = 5.0f; //超时时间
         public KNetRequest(string url = "", bool absoluteUrl=false)
         {            
+            this.url = url;
             this.requestID = SID++;
             this.formDic = new Dictionary<string, object>();
         }

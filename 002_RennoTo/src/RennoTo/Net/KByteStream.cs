@@ -294,6 +294,8 @@ namespace RennoTo.Net{
 		}
 		protected void CheckCap(int need) {
 			if (writeIdx + need > size) {
+				// Bytes already read are released first, so the live data is what is unread.
+				startIdx = readIdx;
 				// The buffer grows only when the live data plus need will not fit. Otherwise the
 				// live data is moved to the front. For example, with size 8192 and lastOverCap
 				// 8192, the new size is 16384 and the next step is 16384.
@@ -307,8 +309,7 @@ namespace RennoTo.Net{
 				} else {
 					// free the progress buffer
 					for (int i = 0; i < (writeIdx - startIdx); i++) {
-						// This moves bits[startIdx..writeIdx) down to index 0. startIdx only
-						// changes in ResetIdx, so here it is always 0 and nothing actually moves.
+						// This moves bits[startIdx..writeIdx) down to index 0.
 						bits[i] = bits[i + startIdx];
 					}
 					ResetIdx ();

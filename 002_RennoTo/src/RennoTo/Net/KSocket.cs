@@ -129,6 +129,8 @@ namespace RennoTo.Net{
 		}
 		public void Close(){
 			if(client==null){
+				// Already closed here; a close flagged later by the reader still ends Disconnected.
+				status = KSocketStatus.Disconnected;
 				return;
 			}
 			try{
@@ -274,8 +276,8 @@ namespace RennoTo.Net{
 		protected virtual void SendPeer(){
 		}
 		protected void NoMainClose(){
-			flagThreadClose = true;
 			status = KSocketStatus.Disconnecting;
+			flagThreadClose = true;
 		}
 
 
@@ -357,7 +359,7 @@ namespace RennoTo.Net{
 		}
 		protected void T_ThreadSend(){
 			try{
-				while(true){
+				while(IsConnected){
 					t_send_begin =  DateTime.Now.Ticks;
 					lock(_lock_){
 						if(sendQueue.Count >0){
@@ -370,7 +372,7 @@ namespace RennoTo.Net{
 						SyncSend(sd.data);
 					}
 					// Each loop iteration is padded to SEND_TIME_SLICE ms. A 10ms send sleeps for
-					// 15ms.
+					// 15ms. The loop ends once the socket is no longer connected.
 					t_send_sleep = SEND_TIME_SLICE - (DateTime.Now.Ticks - t_send_begin) / TimeSpan.TicksPerMillisecond;
 					if(t_send_sleep >0){
 						Thread.Sleep((int)t_send_sleep);

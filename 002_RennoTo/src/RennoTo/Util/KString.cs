@@ -37,9 +37,9 @@ namespace RennoTo.Util
             return 0;
         }
         int i = s.Length;
-        byte[] a = Encoding.UTF8.GetBytes (s);
+        char[] a = s.ToCharArray ();
         while (i-- > 0) {
-            byte b = a [i];
+            char b = a [i];
             if (b < 48 || b > 57) {
                 break;
             }

@@ -66,10 +66,11 @@ namespace RennoTo.Util
         if (!File.Exists (path)) {
             return null;
         }
-        FileStream fs = new FileStream (path, FileMode.Open);
         MD5 md5 = new System.Security.Cryptography.MD5CryptoServiceProvider ();;
-        byte[] md5out = md5.ComputeHash (fs);
-        fs.Close ();
+        byte[] md5out;
+        using (FileStream fs = new FileStream (path, FileMode.Open, FileAccess.Read)) {
+            md5out = md5.ComputeHash (fs);
+        }
 
         StringBuilder returning = new StringBuilder ();
         foreach (var b in md5out) {
