@@ -157,8 +157,9 @@ namespace RennoTo
 					if (isFolder) {
 						lastModified2 = Directory.GetLastWriteTimeUtc (tpath);
 						foreach (string f in Directory.GetFiles (tpath, "*.*", SearchOption.AllDirectories)) {
-							if (!KFileMgr.FilterBundleFileName (f, KFileMgr.FILTER_NAME) && File.GetLastWriteTimeUtc (f) > lastModified2) {
-								lastModified2 = File.GetLastWriteTimeUtc (f);
+							DateTime ft = File.GetLastWriteTimeUtc (f);
+							if (!KFileMgr.FilterBundleFileName (f, KFileMgr.FILTER_NAME) && ft > lastModified2) {
+								lastModified2 = ft;
 							}
 						}
 					} else {
