@@ -14,7 +14,7 @@ public class BaseAppMgr : GBaseController
 
     protected override void OnPush(object obj)
     {
-        base.OnPush((object) null);
+        base.OnPush(null);
         KCoroutines.NextFrame(StartApp);
     }
 

@@ -2,12 +2,13 @@ using System.Collections;
 using System.Collections.Generic;
 
 using KMono;
+using KMono.Inner;
 
 
 namespace KMono
 {
 	//a collection of `KSimpleCmd`
-	public class KMacroCmd : global::KMono.Inner.KNotifier, ICmd{
+	public class KMacroCmd : KNotifier, ICmd{
 
 		/// <summary>
 		/// Holds command types, not instances; each is created fresh when Execute runs.
@@ -33,7 +34,7 @@ namespace KMono
 
 
 				//Cmd
-				System.Type commandType = (System.Type)m_subCommands[0];
+				System.Type commandType = m_subCommands[0];
 				//create instance
 				object instance = System.Activator.CreateInstance(commandType);
 				// A type that is not ICmd is created and then dropped without running.

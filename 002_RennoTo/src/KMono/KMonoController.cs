@@ -3,12 +3,13 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using KMono;
+using KMono.Intefaces;
 
 using Object = UnityEngine.Object;
 
 namespace KMono
 {
-    public class KMonoController : KMono, global::KMono.Intefaces.IBase, IVC
+    public class KMonoController : KMono, IBase, IVC
     {
 
         /// <summary>

@@ -1,7 +1,10 @@
+using KMono.Inner;
+using KMono.Intefaces;
+
 namespace KMono
 {
     //model , data base , network access
-    public class KProxy : global::KMono.Inner.KNotifier, global::KMono.Intefaces.IBase, IProxy
+    public class KProxy : KNotifier, IBase, IProxy
     {
         protected string m_Name;
 

@@ -1,8 +1,10 @@
+using KMono.Inner;
+
 namespace KMono
 {
 	//when this command be executed.
 	//it will send `notice` to all `Monos / Proxies`
-	public class KSimpleCmd : global::KMono.Inner.KNotifier, ICmd 
+	public class KSimpleCmd : KNotifier, ICmd 
 	{
 		
 		/// <summary>

@@ -1,8 +1,10 @@
 using System.Collections.Generic;
+using KMono.Inner;
+using KMono.Intefaces;
 
 namespace KMono
 {
-    public class KViewController : global::KMono.Inner.KNotifier, global::KMono.Intefaces.IBase , IVC
+    public class KViewController : KNotifier, IBase , IVC
     {
         protected string m_Name;
         /// <summary>

@@ -18,7 +18,7 @@ namespace KMono.Inner
         }
 
         public override bool EqualObserver(object obj){
-            return obj == (object)ivc;
+            return obj == ivc;
         }
 
     }
