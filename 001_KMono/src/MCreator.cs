@@ -36,7 +36,6 @@ public class MCreator : KMono.KMono {
         
         item.transform.SetParent(itemContainer);
 
-        float speed = 0;
         float px = transform.localPosition.x + RandFloat(creatOffset.x);
         float py = transform.localPosition.y + RandFloat(creatOffset.y);
         float sx = transform.localScale.x + RandFloat(scaleOffset.x);

@@ -53,8 +53,7 @@ public class KAdapater : MonoBehaviour {
 	protected bool NeedReset()
 	{
 		float f = 1.0f * Screen.width/Screen.height;
-		int wh = 0;
-		wh = Mathf.RoundToInt(f*12);
+		int wh = Mathf.RoundToInt(f*12);
 		if(wh==16 && WH_4_3)
 		{
 			return true;

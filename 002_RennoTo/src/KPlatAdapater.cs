@@ -19,8 +19,7 @@ public class KPlatAdapater : MonoBehaviour
     void Awake()
     {
         // On iOS active exactly when InIOS is set; on every other platform when InAndroid is.
-        bool b = false;
-        b = Application.platform == RuntimePlatform.IPhonePlayer ? InIOS : InAndroid;
+        bool b = Application.platform == RuntimePlatform.IPhonePlayer ? InIOS : InAndroid;
         gameObject.SetActive(b);
     }
 }

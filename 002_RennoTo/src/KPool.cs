@@ -54,9 +54,8 @@ public class KPool
 
     public T Load<T>(string name) where T : UnityEngine.Object
     {
-        T o = default(T);
         // Init must have run on this pool first.
-        o = (T)kc.GetCache(name);
+        T o = (T)kc.GetCache(name);
         if (o == null) {
             o = Resources.Load<T>(name);
         }

@@ -178,7 +178,7 @@ namespace RennoTo
 			string[] buildFiles = Directory.GetFiles (srcPath, "*.unity3d*", 
 				                      SearchOption.AllDirectories);
 
-			string fid, ext;
+			string ext;
 			bool iscompressed;
 			string ffn, nfn;
 
@@ -203,8 +203,6 @@ namespace RennoTo
 				file = new KFile ();
 
 				if (File.Exists (ffn)) {
-					iscompressed = false;
-
 					FileInfo info2 = new FileInfo (ffn);
 					file.unzipSize = info2.Length;
 				}

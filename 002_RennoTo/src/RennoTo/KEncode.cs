@@ -63,10 +63,9 @@ namespace RennoTo
             }
             int k1 = 1 << x1;
             int k2 = 1 << x2;
-            int r = b;
             // Clears both target bits from b, then puts each saved bit back at the other's
             // position.
-            r = k1 | k2;
+            int r = k1 | k2;
             r = ~r & 0xff;
             r &= b;
             k1 &= b;

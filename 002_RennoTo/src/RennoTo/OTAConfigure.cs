@@ -181,7 +181,6 @@ namespace RennoTo
 			if (task.macroTask)
 				return null;
 
-			bool iscompress = !isBuildIn;
 			string filepath = GetBundleName (task, isBuildIn);
 
 			if (!File.Exists (filepath)) {
@@ -222,9 +221,7 @@ namespace RennoTo
 				file.SetTFRes(result);
 			}
 
-			FileInfo info = null;
-
-			info = new FileInfo (filepath);
+			FileInfo info = new FileInfo (filepath);
 			if (isBuildIn) {
 				// An unchanged bundle keeps the version already published for it.
 				if (saveFile != null && file.unzipmd5 == saveFile.unzipmd5) {

@@ -1,7 +1,6 @@
 using RennoTo;
 using System.Collections;
 using System.Collections.Generic;
-using RennoTo;
 namespace RennoTo.Net{
 	//预处理每个服务器，返回包， 解析所有数据也在这里
 	public abstract class KPackMgr<T> where T: IKPack{

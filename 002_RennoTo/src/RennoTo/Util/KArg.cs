@@ -82,25 +82,22 @@ namespace RennoTo.Util
         public int GetInt(string key, int def = 0)
         {
             string val = GetString(key);
-            int v = def;
-            v = int.TryParse(val, out v) ? v : def;
-            return v;
+            int v;
+            return int.TryParse(val, out v) ? v : def;
         }
 
         public float GetFloat(string key, float def = 0)
         {
             string val = GetString(key);
-            float v = def;
-            v = float.TryParse(val, out v) ? v : def;
-            return v;
+            float v;
+            return float.TryParse(val, out v) ? v : def;
         }
 
         public bool GetBool(string key, bool def = false)
         {
             string val = GetString(key);
-            bool v = def;
-            v = bool.TryParse(val, out v) ? v : def;
-            return v;
+            bool v;
+            return bool.TryParse(val, out v) ? v : def;
         }
 
         /// <summary>

@@ -66,7 +66,7 @@ namespace RennoTo.Util
         if (!File.Exists (path)) {
             return null;
         }
-        MD5 md5 = new System.Security.Cryptography.MD5CryptoServiceProvider ();;
+        MD5 md5 = new System.Security.Cryptography.MD5CryptoServiceProvider ();
         byte[] md5out;
         using (FileStream fs = new FileStream (path, FileMode.Open, FileAccess.Read)) {
             md5out = md5.ComputeHash (fs);
@@ -81,17 +81,15 @@ namespace RennoTo.Util
 
     public static bool isTrue (object obj)
     {
-        bool b = true;
         // True only for a boxed bool true; any other type or null gives false.
-        return obj != null && obj is bool && (bool)obj == b;
+        return obj != null && obj is bool && (bool)obj;
     }
 
     public static bool isFalse (object obj)
     {
-        bool b = true;
         // True only for a boxed bool false; null or a non-bool gives false, so isFalse is not
         // !isTrue.
-        return obj != null && obj is bool && (bool)obj != b;
+        return obj != null && obj is bool && !(bool)obj;
     }
 
     /// <summary>
@@ -104,11 +102,9 @@ namespace RennoTo.Util
             return str;
         }
         string s = string.Empty;
-        char t;
         foreach (var c in str) {
-            t = c;
-            if (isValidChar (t)) {
-                s += t;
+            if (isValidChar (c)) {
+                s += c;
             }
         }
         return s;
@@ -158,10 +154,8 @@ namespace RennoTo.Util
             len = b.Length - offset;
         }
         s = "" + len + " Bytes: ";
-        byte t;
         for (int i = 0; i < len; i++) {
-            t = b [i + offset];
-            s += string.Format ("{0:X2}", t);
+            s += string.Format ("{0:X2}", b [i + offset]);
             s += " ";
         }
         return s;
@@ -197,8 +191,7 @@ namespace RennoTo.Util
     // 指定した位置の1か0のbyte度立ってしまい、その他は全部0の数を得る
     public static byte SetFlag (byte b, int i, int flag = 0)
     {
-        byte k = 1;
-        k = (byte)(k << i);
+        byte k = (byte)(1 << i);
         if (flag == 0) {
             k = (byte)(255 ^ k);
             b = (byte)(b & k);
