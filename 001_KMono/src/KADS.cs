@@ -2,6 +2,7 @@ using RennoTo.AD;
 using RennoTo.Core;
 using RennoTo.Util;
 using KMono;
+using KMono.Feature;
 using UnityEngine;
 
 /// <summary>
@@ -84,7 +85,7 @@ public class KADS : MonoBehaviour
              {
                  if (type == 1)
                  {
-                     KFacade.GetInstance().SendNotice("kmoo.notice.backPress");
+                     KFacade.GetInstance().SendNotice(KConstants.Notice.KEY_BACK);
                  }
                  else
                      if (adClickAction != null)

@@ -1,3 +1,4 @@
+using KMono.Feature;
 using RennoTo.Util;
 using UnityEngine;
 
@@ -6,7 +7,7 @@ public class KLoadingController : GBaseController
     protected override void InitNoticeList()
     {
         base.InitNoticeList();
-        AddInterest("kmoo.notice.menu_pushed", OnMenuPushed);
+        AddInterest(KConstants.Notice.MENU_PUSHED, OnMenuPushed);
     }
 
 	/// <summary>

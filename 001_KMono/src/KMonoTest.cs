@@ -24,7 +24,7 @@ public class KMonoTest : MonoBehaviour
         yield return 1;
 
         var mc = new MenuAction("Loading" , "TESTDATA");
-        fd.SendNotice("kmoo.notice.push_menu", mc);
+        fd.SendNotice(KConstants.Notice.PUSH_MENU, mc);
         // After 3 seconds "vc2" is sent, which controllers listening for it take as a request to
         // pop their menu.
         yield return new WaitForSeconds(3);
