@@ -99,7 +99,7 @@ public class KBaseTest : MonoBehaviour{
 		}
 		GUI.EndGroup();
 	}
-	void OnDestory () {
+	void OnDestroy () {
 	}
 	
 	//--------------test for Coroutine

@@ -25,10 +25,10 @@ public class KSpriteAnimation :  MonoBehaviour
 	
 	void Update () 
 	{
-		UpdateFrmae();
+		UpdateFrame();
 	}
 
-	private void UpdateFrmae()
+	private void UpdateFrame()
 	{
 		dt += Time.deltaTime;
 		// One frame per Update at most; leftover time carries over. frameRate 10 means 0.1 s per

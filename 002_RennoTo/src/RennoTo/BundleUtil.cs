@@ -160,10 +160,10 @@ namespace RennoTo
 			// This ends up as isBuildIn when localVersionWithBuildIn is true, and as its negation
 			// when it is false. For example, isBuildIn=false with localVersionWithBuildIn=false
 			// sets both buildIn_version and remote_version.
-			bool varsion_bulden = isBuildIn;
+			bool versionBuildIn = isBuildIn;
 
 			if (!localVersionWithBuildIn) {
-				varsion_bulden = !varsion_bulden;
+				versionBuildIn = !versionBuildIn;
 			}
 
 			if (isBuildIn) {
@@ -226,7 +226,7 @@ namespace RennoTo
 
 				file.id = nfn;
 
-				if (varsion_bulden) {
+				if (versionBuildIn) {
 					file.buildIn_version = file.remote_version = task.tmp_version;
 				} else {
 					file.remote_version = task.tmp_version;

@@ -43,12 +43,12 @@ namespace RennoTo.Net{
 			InvokeRepeating("DoInvoke", 0.5f, 0.5f);
 		}
 		
-		void OnEanble () {
+		void OnEnable () {
 		}
 		
 		void OnDisable () {
 		}
-		void OnDestory () {
+		void OnDestroy () {
 		}
 		void Update () {
 			DoLoop();
