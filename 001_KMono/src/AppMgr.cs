@@ -28,7 +28,7 @@ public class AppMgr: BaseAppMgr
 
         string lan = GetSystemLanuage();
         KDebug.Print("AppMgr ... locale:", lan);
-        RennoTo.Util.KLocale.ResetLan(lan);
+        KLocale.ResetLan(lan);
     }
 
     #region 静态方法

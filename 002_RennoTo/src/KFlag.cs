@@ -15,10 +15,10 @@ public class KFlag<T>
 
     public static KFlag<T> Instance {
         get {
-            if (KFlag<T>._instance == null) {
-                KFlag<T>._instance = new KFlag<T>();
+            if (_instance == null) {
+                _instance = new KFlag<T>();
             }
-            return KFlag<T>._instance;
+            return _instance;
         }
     }
 

@@ -10,7 +10,7 @@ using RennoTo;
 public class KPool
 {
     public const string PREFAB_INS_NAME = "prefab";
-    RennoTo.KCache<UnityEngine.Object> kc;
+    KCache<UnityEngine.Object> kc;
     public KPool()
     {
     }

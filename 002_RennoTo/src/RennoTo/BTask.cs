@@ -47,7 +47,7 @@ namespace RennoTo
 		/// </summary>
 		public void LoadByPath (string path, BTask task = null, bool forceUpdate = false)
 		{
-			isFolder = Directory.Exists (Path.Combine (UnityEngine.Application.dataPath, path));
+			isFolder = Directory.Exists (Path.Combine (Application.dataPath, path));
 
 			this.path = path;
 
@@ -147,7 +147,7 @@ namespace RennoTo
 				if (!File.Exists (fileName)) {
 					enable = true;
 				} else {
-					string tpath = Path.Combine (UnityEngine.Application.dataPath, path);
+					string tpath = Path.Combine (Application.dataPath, path);
 
 					DateTime lastModified = File.GetLastWriteTimeUtc (fileName);
 					DateTime lastModified2;
@@ -179,7 +179,7 @@ namespace RennoTo
 			if (isScene) {
 				subTask.Clear ();
 				sceneList = new List<string> ();
-				string tpath = Path.Combine (UnityEngine.Application.dataPath, path);
+				string tpath = Path.Combine (Application.dataPath, path);
 
 				string[] sceneFiles = Directory.GetFiles (tpath, "*.unity", SearchOption.AllDirectories);
 				foreach (var fs in sceneFiles) {
@@ -189,7 +189,7 @@ namespace RennoTo
 			}
 
 			if (macroTask) {
-				string tpath = Path.Combine (UnityEngine.Application.dataPath, path);
+				string tpath = Path.Combine (Application.dataPath, path);
              
 				if (!Directory.Exists (tpath))
 					return;

@@ -26,7 +26,7 @@ namespace RennoTo
 			this.PreSave();
 			try
 			{
-				string jsons = Newtonsoft.Json.JsonConvert.SerializeObject(this, Formatting.Indented);
+				string jsons = JsonConvert.SerializeObject(this, Formatting.Indented);
 				KFileMgr.CreateFileNeedDirectory(saveFilePath);
 				KDebug.Log("Save to :{0}", saveFilePath);
 				File.WriteAllText(saveFilePath, jsons);
@@ -47,13 +47,13 @@ namespace RennoTo
 
 			// A short name like "android" becomes dataPath + "/Standard
 			// Assets/Editor/saved/ota-android.json".
-			fn = System.IO.Path.Combine(UnityEngine.Application.dataPath, "Standard Assets/Editor/saved/ota-" + fn + ".json");
+			fn = Path.Combine(UnityEngine.Application.dataPath, "Standard Assets/Editor/saved/ota-" + fn + ".json");
 
 			try
 			{
-				if(System.IO.File.Exists(fn))
+				if(File.Exists(fn))
 				{
-					string s = System.IO.File.ReadAllText(fn);
+					string s = File.ReadAllText(fn);
 					b = JsonConvert.DeserializeObject<T>(s);
 					KDebug.Log("Load with file:{0}", fn);	
 				}
@@ -62,7 +62,7 @@ namespace RennoTo
 					KDebug.Log("File :{0} Not Exist!", fn);
 				}
 			}
-			catch(System.Exception ex)
+			catch(Exception ex)
 			{
 				KDebug.Log(ex.Message);
 			}

@@ -81,7 +81,7 @@ namespace RennoTo{
 		public static string GetFileName(string fn){
 			// Only the platform separator is searched, so on Windows a "/" in fn is not treated as
 			// a split point.
-			int last = fn.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
+			int last = fn.LastIndexOf(Path.DirectorySeparatorChar);
 			if(last >= 0){
 				return fn.Substring(last+1);
 			}

@@ -313,7 +313,7 @@ namespace RennoTo.Net{
 				int read = 0;
 				do{
 					// The buffer is cleared because PackBuffer receives only the read bytes.
-					System.Array.Clear(buffer, 0, BufferSize);
+					Array.Clear(buffer, 0, BufferSize);
 					// Read returns 0 when the server closes the connection, which ends the loop.
 					read = netStream.Read(buffer,0,BufferSize);
 					if(DEBUG){

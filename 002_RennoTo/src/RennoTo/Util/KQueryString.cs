@@ -27,14 +27,14 @@ namespace RennoTo.Util
                 // Pairs with more than one '=' are silently skipped; "a" alone maps to the empty
                 // string.
                 var info = param.Split('=');
-                var k = UnityEngine.WWW.UnEscapeURL(info[0]);
+                var k = WWW.UnEscapeURL(info[0]);
                 if (info.Length == 1)
                 {
                     ret[k] = string.Empty;
                 }
                 else if (info.Length == 2)
                 {
-                    ret[k] = UnityEngine.WWW.UnEscapeURL(info[1]);
+                    ret[k] = WWW.UnEscapeURL(info[1]);
                 }
             }
 

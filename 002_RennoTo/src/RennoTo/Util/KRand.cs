@@ -4,7 +4,7 @@ namespace RennoTo.Util
 {
     public class KRand
 {
-    private static System.Random r;
+    private static Random r;
 
     public KRand ()
     {
@@ -15,8 +15,8 @@ namespace RennoTo.Util
         if (r == null) {
             // Seeds from the clock once; the int cast comes before the division, so the seed can
             // be negative.
-            int v = (int)System.DateTime.Now.Ticks / 10;
-            r = new System.Random (v);
+            int v = (int)DateTime.Now.Ticks / 10;
+            r = new Random (v);
         }
         return r.Next (max);
     }

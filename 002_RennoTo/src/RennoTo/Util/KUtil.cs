@@ -50,7 +50,7 @@ namespace RennoTo.Util
     /// <returns></returns>
     public static string GetMD5Hash (string str)
     {
-        MD5 md5 = new System.Security.Cryptography.MD5CryptoServiceProvider ();
+        MD5 md5 = new MD5CryptoServiceProvider ();
         byte[] buffer = Encoding.UTF8.GetBytes (str);
         buffer = md5.ComputeHash (buffer);
         StringBuilder stringBuilder = new StringBuilder ();
@@ -66,7 +66,7 @@ namespace RennoTo.Util
         if (!File.Exists (path)) {
             return null;
         }
-        MD5 md5 = new System.Security.Cryptography.MD5CryptoServiceProvider ();
+        MD5 md5 = new MD5CryptoServiceProvider ();
         byte[] md5out;
         using (FileStream fs = new FileStream (path, FileMode.Open, FileAccess.Read)) {
             md5out = md5.ComputeHash (fs);
